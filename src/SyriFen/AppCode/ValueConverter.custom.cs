@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Data.SqlClient;
 using Microsoft.VisualBasic;
-using Edanmo.TaskScheduler;
 using SyriFen.AppForm;
 using SyriFen.AppData;
 

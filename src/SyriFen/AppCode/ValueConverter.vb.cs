@@ -1,4 +1,5 @@
 using System;
+using Microsoft.VisualBasic;
 
 namespace SyriFen.AppCode
 {

@@ -16,10 +16,8 @@ namespace SyriFen.AppForm
 	using System.Windows.Forms;
 	using System.Diagnostics;
 
-	using Microsoft.SqlServer.Management.Common;
 	using Microsoft.SqlServer.Management.Smo;
 
-	using Edanmo.TaskScheduler;
 
 	using ValueConverter = SyriFen.AppCode.ValueConverter;
 	using Zeta = SyriFen.AppCode.Zeta;
@@ -661,9 +659,9 @@ namespace SyriFen.AppForm
 					pBar.Visible = true;
 					Application.DoEvents();
 
-					AppCode.sqlExecute oUpdVer = new AppCode.sqlExecute(sServer, sUser, sPassword, sDatabase);
+					AppCode.tSQL oUpdVer = new AppCode.tSQL(sServer, sUser, sPassword, sDatabase);
 
-					if (!oUpdVer.Execute(sSetupSQL, ref pBar))
+					if (!oUpdVer.Execute(AppUtils.Path(), sSetupSQL))
 					{
 						sErrorMessage = oUpdVer.ErrorMessage;
 						fWarning = true;

@@ -1,0 +1,105 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using SyriFen.AppData;
+
+namespace SyriFen.AppCode
+{
+    /// <summary>
+    /// Lettura delle aziende dal server Diogene versione 3 (AppCfg.sys e database di amministrazione)
+    /// </summary>
+    public class GestNew
+    {
+        private string m_ServerPath = string.Empty;
+
+        public GestNew()
+        {
+            SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
+            dbe.PK_IDRecord = 1;
+            if (dbe.SELECT()) m_ServerPath = dbe._ServerPath.ToString();
+        }
+
+        public GestNew(string ServerPath)
+        {
+            m_ServerPath = ServerPath;
+        }
+
+        /// <summary>
+        /// Stringa di connessione al database di amministrazione indicato in AppCfg.sys
+        /// </summary>
+        public string ServerConnectionString()
+        {
+            if (m_ServerPath.Length == 0) return string.Empty;
+            string szFile = AppUtils.PathCombine(m_ServerPath, AppUtils.DBVersion3);
+            if (!File.Exists(szFile)) return string.Empty;
+
+            string sServer = string.Empty, sDatabase = string.Empty, sUser = string.Empty, sPassw = string.Empty;
+            foreach (string szLine in File.ReadAllLines(szFile))
+            {
+                int i = szLine.IndexOf('=');
+                if (i < 0) continue;
+                string szValue = szLine.Substring(i + 1).Trim();
+                switch (szLine.Substring(0, i).Trim().ToUpper())
+                {
+                    case "SQLSERVER": sServer = szValue; break;
+                    case "SQLDBNAME": sDatabase = szValue; break;
+                    case "SQLUSER": sUser = szValue; break;
+                    case "SQLPASSW": sPassw = cript.DecriptString(szValue); break;
+                }
+            }
+            return DataAccess.BuildSqlConnectionString(sServer, sUser, sPassw, sDatabase);
+        }
+
+        /// <summary>
+        /// Copia in SYS_Databases i database delle aziende del server
+        /// </summary>
+        public bool Read()
+        {
+            string cnnString = ServerConnectionString();
+            if (cnnString.Length == 0)
+            {
+                AppUtils.DoMsgErr("Impossibile leggere il file '" + AppUtils.PathCombine(m_ServerPath, AppUtils.DBVersion3) + "' !");
+                return false;
+            }
+
+            string cmdSQL = "SELECT ADM_Aree.IDArea, ADM_Aree.Descrizione, ADM_Connections.SQLServer, ADM_Connections.SQLDBName, ADM_Connections.SQLUser, ADM_Connections.SQLPassw FROM ADM_Connections RIGHT JOIN ADM_Aree ON ADM_Connections.IDConnect = ADM_Aree.IDConnect";
+            Zeta oZeta = new Zeta(cnnString, cmdSQL, CommandType.Text);
+            SqlDataReader Rsx = oZeta.ErrorDescription.Length == 0 ? oZeta.ExecuteReader() : null;
+            if (Rsx == null)
+            {
+                AppUtils.DoMsgErr(oZeta.ErrorDescription);
+                oZeta.Close();
+                return false;
+            }
+
+            SYS_Databases tb = new SYS_Databases(AppUtils.CgfConnectionString);
+            while (Rsx.Read())
+                Save(tb, Rsx["IDArea"].ToString(), Rsx["Descrizione"].ToString(), Rsx["SQLServer"].ToString(), Rsx["SQLDBName"].ToString(),
+                    Rsx["SQLUser"].ToString(), cript.DecriptString(Rsx["SQLPassw"].ToString().Trim()));
+            oZeta.Close();
+            return true;
+        }
+
+        /// <summary>
+        /// Registra un database aziendale in SYS_Databases: un nuovo record è selezionato per il backup, uno esistente mantiene la sua scelta
+        /// </summary>
+        internal static void Save(SYS_Databases tb, string IDAzienda, string RagSoc, string SQLServer, string SQLDBName, string SQLUser, string SQLPassw)
+        {
+            if (SQLDBName.Trim().Length == 0) return;
+
+            tb.Reset();
+            tb.PK0_SQLServer = SQLServer.Trim();
+            tb.PK1_SQLDBName = SQLDBName.Trim();
+            bool fExists = tb.SELECT();
+
+            tb._SQLUser = SQLUser.Trim();
+            tb._SQLPassw = SQLPassw;
+            tb._IDAzienda = IDAzienda.Trim();
+            tb._RagSoc = RagSoc.Trim();
+            tb._fAuto = true;
+
+            if (fExists) tb.UPDATE(); else tb.INSERT();
+        }
+    }
+}
