@@ -15,9 +15,7 @@ namespace SyriFen.AppCode
 
         public GestNew()
         {
-            SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
-            dbe.PK_IDRecord = 1;
-            if (dbe.SELECT()) m_ServerPath = dbe._ServerPath.ToString();
+            m_ServerPath = SettingsServerPath();
         }
 
         public GestNew(string ServerPath)
@@ -73,33 +71,45 @@ namespace SyriFen.AppCode
                 return false;
             }
 
-            SYS_Databases tb = new SYS_Databases(AppUtils.CgfConnectionString);
-            while (Rsx.Read())
-                Save(tb, Rsx["IDArea"].ToString(), Rsx["Descrizione"].ToString(), Rsx["SQLServer"].ToString(), Rsx["SQLDBName"].ToString(),
-                    Rsx["SQLUser"].ToString(), cript.DecriptString(Rsx["SQLPassw"].ToString().Trim()));
+            Copy(Rsx, true);
             oZeta.Close();
             return true;
         }
 
         /// <summary>
-        /// Registra un database aziendale in SYS_Databases: un nuovo record è selezionato per il backup, uno esistente mantiene la sua scelta
+        /// Percorso server registrato in SYS_Settings
         /// </summary>
-        internal static void Save(SYS_Databases tb, string IDAzienda, string RagSoc, string SQLServer, string SQLDBName, string SQLUser, string SQLPassw)
+        internal static string SettingsServerPath()
         {
-            if (SQLDBName.Trim().Length == 0) return;
+            SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
+            dbe.PK_IDRecord = 1;
+            return dbe.SELECT() ? dbe._ServerPath.ToString() : string.Empty;
+        }
 
-            tb.Reset();
-            tb.PK0_SQLServer = SQLServer.Trim();
-            tb.PK1_SQLDBName = SQLDBName.Trim();
-            bool fExists = tb.SELECT();
+        /// <summary>
+        /// Registra in SYS_Databases i database aziendali letti (codice, ragione sociale, server, database, utente, password):
+        /// un nuovo record è selezionato per il backup, uno esistente mantiene la sua scelta
+        /// </summary>
+        internal static void Copy(IDataReader Rsx, bool fCript)
+        {
+            SYS_Databases tb = new SYS_Databases(AppUtils.CgfConnectionString);
+            while (Rsx.Read())
+            {
+                if (Rsx[3].ToString().Trim().Length == 0) continue;
 
-            tb._SQLUser = SQLUser.Trim();
-            tb._SQLPassw = SQLPassw;
-            tb._IDAzienda = IDAzienda.Trim();
-            tb._RagSoc = RagSoc.Trim();
-            tb._fAuto = true;
+                tb.Reset();
+                tb.PK0_SQLServer = Rsx[2].ToString().Trim();
+                tb.PK1_SQLDBName = Rsx[3].ToString().Trim();
+                bool fExists = tb.SELECT();
 
-            if (fExists) tb.UPDATE(); else tb.INSERT();
+                tb._IDAzienda = Rsx[0].ToString().Trim();
+                tb._RagSoc = Rsx[1].ToString().Trim();
+                tb._SQLUser = Rsx[4].ToString().Trim();
+                tb._SQLPassw = fCript ? cript.DecriptString(Rsx[5].ToString().Trim()) : Rsx[5].ToString().Trim();
+                tb._fAuto = true;
+
+                if (fExists) tb.UPDATE(); else tb.INSERT();
+            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using SyriFen.AppData;
 
 namespace SyriFen.AppCode
 {
@@ -14,9 +13,7 @@ namespace SyriFen.AppCode
 
         public GestOld()
         {
-            SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
-            dbe.PK_IDRecord = 1;
-            if (dbe.SELECT()) m_ServerPath = dbe._ServerPath.ToString();
+            m_ServerPath = GestNew.SettingsServerPath();
         }
 
         public GestOld(string ServerPath)
@@ -60,10 +57,7 @@ namespace SyriFen.AppCode
                 return false;
             }
 
-            SYS_Databases tb = new SYS_Databases(AppUtils.CgfConnectionString);
-            while (Rsx.Read())
-                GestNew.Save(tb, Rsx["IDCoGe"].ToString(), Rsx["RagSoc"].ToString(), Rsx["SQLServer"].ToString(), Rsx["SQLDBName"].ToString(),
-                    Rsx["SQLUser"].ToString(), Rsx["SQLPassw"].ToString().Trim());
+            GestNew.Copy(Rsx, false);
             oZeta.Close();
             return true;
         }
