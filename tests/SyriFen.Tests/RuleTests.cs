@@ -185,5 +185,16 @@ namespace SyriFen.Tests
 			Assert.Equal(1, ts.ErrorCount);
 			Assert.DoesNotContain("COMANDO NON RIUSCITO", ts.ErrorMessage);
 		}
+
+		[Fact]
+		public void A_missing_settings_file_is_an_error_and_is_not_created()
+		{
+			File.Delete(AppUtils.DBConfig());
+			var s = new SYS_Settings(AppUtils.CgfConnectionString) { PK_IDRecord = 1 };
+			Assert.False(s.SELECT());
+			Assert.NotEqual("", s.ErrorDescription);
+			Assert.False(DataAccess.TestConnection(AppUtils.CgfConnectionString, DataAccess.AdoLibrary.OleDbLibrary, false, false));
+			Assert.False(File.Exists(AppUtils.DBConfig()));
+		}
 	}
 }
