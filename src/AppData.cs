@@ -173,7 +173,7 @@ namespace SyriFen
 					l_excError = excError;
 					m_errdescription = l_excError.Message;
 					m_errnumber = l_excError.ErrorCode;
-					return false;
+					retVal = false;
 				} finally {
 					if (myDataReader != null) {
 						myDataReader.Close();

@@ -219,7 +219,7 @@ namespace SyriFen.AppData
 				dbex = ex;
 				m_errdescription = dbex.Message;
 				m_errnumber = dbex.ErrorCode;
-				return false;
+				rtn = false;
 			}
 			finally
 			{

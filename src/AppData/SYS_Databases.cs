@@ -225,7 +225,7 @@ namespace SyriFen.AppData
 			{
 				m_errdescription = exc.Message;
 				m_errnumber = exc.ErrorCode;
-				return false;
+				retval = false;
 			}
 			finally
 			{

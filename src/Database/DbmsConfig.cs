@@ -84,7 +84,7 @@ namespace SyriFen.AppData
                 err = ex;
                 m_errdescription = err.Message;
                 m_errnumber = err.ErrorCode;
-                return false;
+                rows = false;
             }
             finally
             {

@@ -176,12 +176,12 @@ namespace SqlServerStandIn
 			foreach (var m in o.Moves)
 				if (!set.Files.Any(f => f.logical.Equals(m.from, StringComparison.OrdinalIgnoreCase)))
 					throw new SqlErr(3234, "Logical file '" + m.from + "' is not part of database '" + o.Db + "'. Use RESTORE FILELISTONLY to list the logical file names.");
-			string Target(string type)
-			{
-				var f = set.Files.First(x => x.type == type);
-				var mv = o.Moves.FirstOrDefault(m => m.from.Equals(f.logical, StringComparison.OrdinalIgnoreCase));
-				return mv.to ?? f.physical;
-			}
+			string To((string logical, string physical, string type) f) => o.Moves.FirstOrDefault(m => m.from.Equals(f.logical, StringComparison.OrdinalIgnoreCase)).to ?? f.physical;
+			string Target(string type) => To(set.Files.First(x => x.type == type));
+			for (int a = 0; a < set.Files.Count; a++)
+				for (int b = a + 1; b < set.Files.Count; b++)
+					if (Server.MapPath(To(set.Files[a])) == Server.MapPath(To(set.Files[b])))
+						throw new SqlErr(3176, "File '" + To(set.Files[b]) + "' is claimed by '" + set.Files[b].logical + "'(" + (b + 1) + ") and '" + set.Files[a].logical + "'(" + (a + 1) + "). The WITH MOVE clause can be used to relocate one or more files.");
 			var d = new DbInfo { Name = existing?.Name ?? o.Db, Id = existing?.Id ?? 0,
 				DataLogical = set.Files.First(f => f.type == "D").logical, LogLogical = set.Files.First(f => f.type == "L").logical,
 				DataFile = Target("D"), LogFile = Target("L") };

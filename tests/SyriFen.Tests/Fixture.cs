@@ -203,6 +203,22 @@ namespace SyriFen.Tests
 			Env.Exec("master", "RESTORE DATABASE [" + db + "] FROM DISK = '" + bak + "' WITH " + string.Join(", ", moves));
 		}
 
+		/// <summary>A copy of a one-set backup of the SQL Server stand-in (its own format) listing one more file.</summary>
+		protected static void AddFile(string bak, string copy, string logical, string physical, string type)
+		{
+			using (var r = new BinaryReader(File.OpenRead(bak)))
+			using (var w = new BinaryWriter(File.Create(copy)))
+			{
+				w.Write(r.ReadString()); w.Write(r.ReadString()); w.Write(r.ReadInt64()); // format, database, its id
+				for (int i = 0; i < 2; i++) { bool has = r.ReadBoolean(); w.Write(has); if (has) w.Write(r.ReadString()); } // name, description
+				w.Write(r.ReadString()); // date
+				int n = r.ReadInt32(); w.Write(n + 1);
+				for (int i = 0; i < 3 * n; i++) w.Write(r.ReadString());
+				w.Write(logical); w.Write(physical); w.Write(type);
+				int len = r.ReadInt32(); w.Write(len); w.Write(r.ReadBytes(len));
+			}
+		}
+
 		/// <summary>The only entry of a ZIP, extracted into the temporary folder.</summary>
 		protected string Unzip(string zip)
 		{

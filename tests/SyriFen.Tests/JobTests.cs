@@ -146,8 +146,18 @@ namespace SyriFen.Tests
 				Assert.Equal(7, Convert.ToInt32(Env.Scalar("COPIA_00001", "SELECT COUNT(*) FROM CNT_PNotaHD")));
 				Assert.Equal("Fattura 7", Env.Scalar("COPIA_00001", "SELECT Descrizione FROM CNT_PNotaHD WHERE AnnoComp = 2025"));
 				Assert.Equal(7, Convert.ToInt32(Env.Scalar("ZALMERO_00001", "SELECT COUNT(*) FROM CNT_PNotaHD")));
+
+				// a backup holding a second data file: each file is moved to one of its own
+				string two = Path.Combine(Tmp, "two.bak");
+				AddFile(bak, two, "ZALMERO_00001_2", @"C:\MSSQL\DATA\ZALMERO_00001_2.ndf", "D");
+				Ui.Reset();
+				f = Restore(AppUtils.RestoreType.Database, two);
+				C(f, "txtDatabase").Text = "COPIA_00002";
+				Ui.Click(f, "cmdNext_Click");
+				Assert.Equal(new[] { "Codice: AA00001\rAzienda: ZALMERO SRL\r\rDatabase ripristinato con successo !" }, Ui.Messages);
+				Assert.Equal(7, Convert.ToInt32(Env.Scalar("COPIA_00002", "SELECT COUNT(*) FROM CNT_PNotaHD")));
 			}
-			finally { Env.Drop("COPIA_00001"); }
+			finally { Env.Drop("COPIA_00001"); Env.Drop("COPIA_00002"); }
 		}
 
 		[Fact]
@@ -224,6 +234,14 @@ namespace SyriFen.Tests
 			Assert.Equal(new[] { "ZALMERO_00001.ZIP" }, Directory.GetFiles(copy).Select(Path.GetFileName));
 			Assert.Equal("AA00001|3.0.0|ZALMERO_00001", Header(Unzip(Path.Combine(copy, "ZALMERO_00001.ZIP")))[0]);
 			Assert.EndsWith("OK\n\n", Log.TrimEnd('\n') + "\n\n");
+
+			// a later run with the same name replaces the previous copy
+			File.WriteAllText(Path.Combine(copy, "ZALMERO_00001.BAK"), "copia precedente");
+			f = new frmBackOne(Env.Server, "ZALMERO_00001");
+			C(f, "BackPath").Text = back; C(f, "CopyPath").Text = copy; Ui.Get<RadioButton>(f, "optNaming1").Checked = true;
+			Ui.Click(f, "cmdOK_Click");
+			Assert.Empty(Ui.Messages);
+			Assert.Equal("AA00001|3.0.0|ZALMERO_00001", Header(Path.Combine(copy, "ZALMERO_00001.BAK"))[0]);
 		}
 
 		[Fact]
@@ -318,6 +336,13 @@ namespace SyriFen.Tests
 				a._Descrizione = "ALTRA SRL"; Assert.Equal(1, a.UPDATE()); Assert.True(a.SELECT()); Assert.Equal("ALTRA SRL", a._Descrizione.Trim());
 				Assert.Equal(1, a.DELETE()); Assert.False(a.SELECT());
 				Assert.Equal(1, n.DELETE()); Assert.False(n.SELECT());
+
+				// a SELECT that fails (no such table) gives its connection back: a pool of one serves each next one
+				string one = Env.Cnn("master") + "Max Pool Size=1;Connect Timeout=2;";
+				c = new ADM_Config(one) { PK_IDRec = 1 }; Assert.False(c.SELECT()); Assert.Contains("ADM_Config", c.ErrorDescription);
+				Assert.False(new ADM_Connections(one) { PK_IDConnect = "0001" }.SELECT());
+				Assert.False(new ADM_Aree(one) { PK_IDArea = "AA00001" }.SELECT());
+				Assert.True(DataAccess.TestConnection(one, DataAccess.AdoLibrary.SqlClientLibrary, false, false));
 			}
 			finally
 			{

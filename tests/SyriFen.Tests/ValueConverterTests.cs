@@ -25,6 +25,7 @@ namespace SyriFen.Tests
             Assert.Equal(3, ValueConverter.IndexOf("Il conto    finale", "CONTO", "finale"));
             Assert.Equal(-1, ValueConverter.IndexOf("Il conto finale", "finale", "conto"));
             Assert.Equal(0, ValueConverter.Int("12a"));
+            Assert.True(ValueConverter.BitToBoolean(true));
             Assert.Equal("007", ValueConverter.MakeZ(7, 3));
         }
     }

@@ -399,7 +399,7 @@ namespace SyriFen.AppCode
                         strDestFile = Path.Combine(m_CopyPath, strNameCore + ".BAK");
                         try
                         {
-                            File.Copy(strBackupFileName, strDestFile);
+                            File.Copy(strBackupFileName, strDestFile, true);
                         }
                         catch (Exception ex)
                         {

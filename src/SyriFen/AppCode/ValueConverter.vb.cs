@@ -229,6 +229,7 @@ namespace SyriFen.AppCode
         public static bool BitToBoolean(object field)
         {
             if (field == null) return false;
+            if (field is bool) return (bool)field;
             int value = Int(field);
             if (value == 0) return false; else return true;
         }

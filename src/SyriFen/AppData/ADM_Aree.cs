@@ -162,7 +162,7 @@ namespace SyriFen.AppData
 			{
 				m_errdescription = e.Message;
 				m_errnumber = e.ErrorCode;
-				return false;
+				myresult = false;
 			}
 			finally
 			{

@@ -262,7 +262,7 @@ namespace SyriFen.AppForm
             sb.AppendLine("GO");
             sb.AppendLine("RESTORE DATABASE " + strTemp);
             sb.AppendLine("   FROM DISK = '" + strBakFull + "'");
-            int iFile = 0;
+            int iFile = 0, nData = 0, nLog = 0;
             while (iFile != LogPath.Count)
             {
                 string strMove = "";
@@ -273,9 +273,9 @@ namespace SyriFen.AppForm
                 
                 string strFileDir = LogPath[iFile].PhysicalName.Substring(0, LogPath[iFile].PhysicalName.LastIndexOf("\\"));                
                 if (string.Compare(LogPath[iFile].FileType, "D", true) == 0)
-                    strMove = strMove + System.IO.Path.Combine(strFileDir, strTemp + "_Data.mdf") + "'";
+                    strMove = strMove + System.IO.Path.Combine(strFileDir, strTemp + "_Data" + (nData++ == 0 ? "" : nData.ToString()) + ".mdf") + "'";
                 else
-                    strMove = strMove + System.IO.Path.Combine(strFileDir, strTemp + "_Log.ldf") + "'";
+                    strMove = strMove + System.IO.Path.Combine(strFileDir, strTemp + "_Log" + (nLog++ == 0 ? "" : nLog.ToString()) + ".ldf") + "'";
 
                 if (iFile < LogPath.Count - 1) strMove += ",";
 

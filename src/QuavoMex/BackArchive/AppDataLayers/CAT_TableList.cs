@@ -167,7 +167,7 @@ namespace SyriFen.AppData
 			{
 				m_errdescription = e.Message;
 				m_errnumber = e.ErrorCode;
-				return false;
+				f = false;
 			}
 			finally
 			{

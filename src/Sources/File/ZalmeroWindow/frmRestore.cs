@@ -601,6 +601,7 @@ namespace SyriFen.AppForm
 			sSQL.AppendLine("   FROM DISK = '" + SqlText(m_fileName) + "'");
 
 			string sDataFolder = DataAccess.GetDefaultDataFolder(sServer, sUser, sPassword);
+			int nData = 0, nLog = 0;
 
 			for (int i = 0; i != BackFiles.Count; i++)
 			{
@@ -611,9 +612,9 @@ namespace SyriFen.AppForm
 					sString = "   MOVE '" + SqlText(BackFiles[i].LogicalName.ToString()) + "' TO '";
 
 				if (string.Compare(BackFiles[i].FileType, "D", true) == 0)
-					sString = sString + SqlText(Path.Combine(sDataFolder, sDatabase + "_Data.mdf")) + "'";
+					sString = sString + SqlText(Path.Combine(sDataFolder, sDatabase + "_Data" + (nData++ == 0 ? "" : nData.ToString()) + ".mdf")) + "'";
 				else
-					sString = sString + SqlText(Path.Combine(sDataFolder, sDatabase + "_Log.ldf")) + "'";
+					sString = sString + SqlText(Path.Combine(sDataFolder, sDatabase + "_Log" + (nLog++ == 0 ? "" : nLog.ToString()) + ".ldf")) + "'";
 
 				if (i < BackFiles.Count - 1)
 					sString += ",";
