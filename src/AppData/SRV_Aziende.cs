@@ -44,13 +44,13 @@ namespace SyriFen.AppData
 					case 0: 
 						return _IDAzienda;
 					case 1: 
-						return CompanyName;
+						return _RagSoc;
 					case 2: 
-						return ManagementDatabase;
+						return _DBGeVe;
 					case 3: 
-						return AccountingId;
+						return _IDCoGe;
 					case 4: 
-						return AccountingDatabase;
+						return _DBCoGe;
 					case 5: 
 						return _TpSincro;
 					case 6: 
@@ -67,16 +67,16 @@ namespace SyriFen.AppData
 						_IDAzienda = (string)value;
 						break;
 					case 1: 
-						CompanyName = (string)value;
+						_RagSoc = (string)value;
 						break;
 					case 2: 
-						ManagementDatabase = (string)value;
+						_DBGeVe = (string)value;
 						break;
 					case 3: 
-						AccountingId = (string)value;
+						_IDCoGe = (string)value;
 						break;
 					case 4: 
-						AccountingDatabase = (string)value;
+						_DBCoGe = (string)value;
 						break;
 					case 5: 
 						_TpSincro = (short)value;
@@ -100,13 +100,13 @@ namespace SyriFen.AppData
 					case "IDAzienda": 
 						return _IDAzienda;
 					case "RagSoc": 
-						return CompanyName;
+						return _RagSoc;
 					case "DBGeVe": 
-						return ManagementDatabase;
+						return _DBGeVe;
 					case "IDCoGe": 
-						return AccountingId;
+						return _IDCoGe;
 					case "DBCoGe": 
-						return AccountingDatabase;
+						return _DBCoGe;
 					case "TpSincro": 
 						return _TpSincro;
 					case "Audit": 
@@ -123,16 +123,16 @@ namespace SyriFen.AppData
 						_IDAzienda = (string)value;
 						break;
 					case "RagSoc": 
-						CompanyName = (string)value;
+						_RagSoc = (string)value;
 						break;
 					case "DBGeVe": 
-						ManagementDatabase = (string)value;
+						_DBGeVe = (string)value;
 						break;
 					case "IDCoGe": 
-						AccountingId = (string)value;
+						_IDCoGe = (string)value;
 						break;
 					case "DBCoGe": 
-						AccountingDatabase = (string)value;
+						_DBCoGe = (string)value;
 						break;
 					case "TpSincro": 
 						_TpSincro = (short)value;
@@ -196,10 +196,10 @@ namespace SyriFen.AppData
 				{
 					m_eof = false;
 					_IDAzienda = dr["IDAzienda"].ToString().Trim();
-					CompanyName = dr["RagSoc"].ToString().Trim();
-					ManagementDatabase = dr["DBGeVe"].ToString().Trim();
-					AccountingId = dr["IDCoGe"].ToString().Trim();
-					AccountingDatabase = dr["DBCoGe"].ToString().Trim();
+					_RagSoc = dr["RagSoc"].ToString().Trim();
+					_DBGeVe = dr["DBGeVe"].ToString().Trim();
+					_IDCoGe = dr["IDCoGe"].ToString().Trim();
+					_DBCoGe = dr["DBCoGe"].ToString().Trim();
 					if (dr["TpSincro"] == System.DBNull.Value)
 						_TpSincro = 0;
 					else
@@ -353,37 +353,37 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter2";
 			par.IsNullable = true;
 			par.SourceColumn = "RagSoc";
-			if (CompanyName.ToString().Length == 0)
+			if (_RagSoc.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = CompanyName;
+				par.Value = _RagSoc;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter3";
 			par.IsNullable = true;
 			par.SourceColumn = "DBGeVe";
-			if (ManagementDatabase.ToString().Length == 0)
+			if (_DBGeVe.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = ManagementDatabase;
+				par.Value = _DBGeVe;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter4";
 			par.IsNullable = true;
 			par.SourceColumn = "IDCoGe";
-			if (AccountingId.ToString().Length == 0)
+			if (_IDCoGe.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = AccountingId;
+				par.Value = _IDCoGe;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter5";
 			par.IsNullable = true;
 			par.SourceColumn = "DBCoGe";
-			if (AccountingDatabase.ToString().Length == 0)
+			if (_DBCoGe.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = AccountingDatabase;
+				par.Value = _DBCoGe;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter6";
@@ -471,37 +471,37 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter2";
 			par.IsNullable = true;
 			par.SourceColumn = "RagSoc";
-			if (CompanyName.ToString().Length == 0)
+			if (_RagSoc.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = CompanyName;
+				par.Value = _RagSoc;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter3";
 			par.IsNullable = true;
 			par.SourceColumn = "DBGeVe";
-			if (ManagementDatabase.ToString().Length == 0)
+			if (_DBGeVe.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = ManagementDatabase;
+				par.Value = _DBGeVe;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter4";
 			par.IsNullable = true;
 			par.SourceColumn = "IDCoGe";
-			if (AccountingId.ToString().Length == 0)
+			if (_IDCoGe.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = AccountingId;
+				par.Value = _IDCoGe;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter5";
 			par.IsNullable = true;
 			par.SourceColumn = "DBCoGe";
-			if (AccountingDatabase.ToString().Length == 0)
+			if (_DBCoGe.ToString().Length == 0)
 				par.Value = System.DBNull.Value;
 			else
-				par.Value = AccountingDatabase;
+				par.Value = _DBCoGe;
 			cmd.Parameters.Add(par);
 			par = new OleDbParameter();
 			par.ParameterName = "Parameter6";
@@ -608,7 +608,7 @@ namespace SyriFen.AppData
 				}
 			}
 		}
-		public string CompanyName
+		public string _RagSoc
 		{
 			get { return m_RagSoc; }
 			set
@@ -623,7 +623,7 @@ namespace SyriFen.AppData
 				}
 			}
 		}
-		public string ManagementDatabase
+		public string _DBGeVe
 		{
 			get { return m_DBGeVe; }
 			set
@@ -638,7 +638,7 @@ namespace SyriFen.AppData
 				}
 			}
 		}
-		public string AccountingId
+		public string _IDCoGe
 		{
 			get { return m_IDCoGe; }
 			set
@@ -653,7 +653,7 @@ namespace SyriFen.AppData
 				}
 			}
 		}
-		public string AccountingDatabase
+		public string _DBCoGe
 		{
 			get { return m_DBCoGe; }
 			set

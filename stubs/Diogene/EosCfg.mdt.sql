@@ -1,6 +1,6 @@
 -- EosCfg.mdt, the configuration file of a version-2 Diogene server: a SQLite file read through the Jet
 -- stand-in (stubs/Jet, OleDb over SQLite). Schema only: sqlite3 EosCfg.mdt < EosCfg.mdt.sql, rows added after.
--- SRV_Aziende as src/AppData/SRV_Aziende.cs reads it, SRV_DBMS as src/Database/DbmsConfig.cs;
+-- SRV_Aziende as src/AppData/SRV_Aziende.cs reads it, SRV_DBMS as src/AppData/DbmsConfig.cs;
 -- a company's accounting database is the SRV_DBMS row whose IDDBMS = SRV_Aziende.DBCoGe.
 BEGIN;
 

@@ -295,12 +295,12 @@ namespace SyriFen.Tests
 			string mdt = Path.Combine(Tmp, "EosCfg.mdt");
 			File.Copy(Path.Combine(Env.V2, "EosCfg.mdt"), mdt);
 			string eos = new GestOld(Tmp).ServerConnectionString;
-			var a = new SRV_Aziende(eos) { PK_IDAzienda = "AZ09", CompanyName = "NUOVA SRL", AccountingId = "AA00009", AccountingDatabase = "0009" };
+			var a = new SRV_Aziende(eos) { PK_IDAzienda = "AZ09", _RagSoc = "NUOVA SRL", _IDCoGe = "AA00009", _DBCoGe = "0009" };
 			Assert.Equal(1, a.INSERT()); a = new SRV_Aziende(eos) { PK_IDAzienda = "AZ09" };
-			Assert.True(a.SELECT()); Assert.Equal("AA00009", a.AccountingId);
-			a.CompanyName = "ALTRA SRL"; Assert.Equal(1, a.UPDATE()); Assert.True(a.SELECT()); Assert.Equal("ALTRA SRL", a.CompanyName);
+			Assert.True(a.SELECT()); Assert.Equal("AA00009", a._IDCoGe);
+			a._RagSoc = "ALTRA SRL"; Assert.Equal(1, a.UPDATE()); Assert.True(a.SELECT()); Assert.Equal("ALTRA SRL", a._RagSoc);
 			Assert.Equal(1, a.DELETE()); Assert.False(a.SELECT());
-			a = new SRV_Aziende(eos) { PK_IDAzienda = "AZ01" }; Assert.True(a.SELECT()); Assert.Equal("0001", a.AccountingDatabase);
+			a = new SRV_Aziende(eos) { PK_IDAzienda = "AZ01" }; Assert.True(a.SELECT()); Assert.Equal("0001", a._DBCoGe);
 
 			var m = new DbmsConfig(eos) { PK_IDDBMS = "0009", _SQLServer = "SRV", _SQLDBName = "DB9", _SQLUser = "sa", _TipoGest = 1 };
 			Assert.Equal(1, m.INSERT()); m = new DbmsConfig(eos) { PK_IDDBMS = "0009" };
