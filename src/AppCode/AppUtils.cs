@@ -223,7 +223,7 @@ namespace SyriFen.AppCode
             return myString;
         }
 
-        public static string CgfConnectionString
+        public static string CfgConnectionString
         {
             get
             {
@@ -468,12 +468,12 @@ namespace SyriFen.AppCode
         }
         #endregion
 
-        #region "ShellExcuteAndWait"
+        #region "ShellExecuteAndWait"
 
         /// <summary>
         /// Esegue un file batch attendendo la fine dell'elaborazione
         /// </summary>
-        public static void ShellExcuteAndWait(string filename)
+        public static void ShellExecuteAndWait(string filename)
         {
             if (IsProcessOpen(filename)) return;
             // SETUP:

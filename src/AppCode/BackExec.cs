@@ -27,7 +27,7 @@ namespace SyriFen.AppCode
         int iProg                               = 0;
         string m_LastBackDir                    = string.Empty;
         string m_LastServer                     = string.Empty;
-        int m_SepLenth                          = 0;
+        int m_SepLength                          = 0;
         SyriFen.AppData.SYS_Databases tbBAK     = null;
 
         public BackExec(bool Manual)
@@ -35,11 +35,11 @@ namespace SyriFen.AppCode
             m_Manual = Manual;
             LoadDefaults();
 
-            tbBAK = new SyriFen.AppData.SYS_Databases(AppUtils.CgfConnectionString);
+            tbBAK = new SyriFen.AppData.SYS_Databases(AppUtils.CfgConnectionString);
 
             int DBCount = 0;
 
-            ZetaOleDb Col = new ZetaOleDb(AppUtils.CgfConnectionString, "sp_S0003DATA", CommandType.StoredProcedure);      
+            ZetaOleDb Col = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0003DATA", CommandType.StoredProcedure);      
             OleDbDataReader Rs = Col.ExecuteReader();
             
             if (Rs != null)
@@ -74,7 +74,7 @@ namespace SyriFen.AppCode
         {
             m_Manual = true;
             LoadDefaults();
-            tbBAK = new SyriFen.AppData.SYS_Databases(AppUtils.CgfConnectionString);
+            tbBAK = new SyriFen.AppData.SYS_Databases(AppUtils.CfgConnectionString);
             Execute(sqlServer, sqlDatabase);
             tbBAK = null;
             SaveLog();
@@ -98,16 +98,16 @@ namespace SyriFen.AppCode
             else m_tNaming = 1;
 
             string str1 = "ELENCO DELLE OPERAZIONI DI BACKUP DI " + AppUtils.GetTitle().ToUpper() + " EFFETTUATE " + DateTime.Now.ToString("dddd d MMMM yyyy alle ore HH:mm:ss").ToUpper();
-            m_SepLenth = str1.Length;
+            m_SepLength = str1.Length;
 
-            string str2 = new string('-', m_SepLenth);
+            string str2 = new string('-', m_SepLength);
             m_LogErr.AppendLine(str2);
             m_LogErr.AppendLine(str1);
             m_LogErr.AppendLine(str2);
             m_LogErr.AppendLine();
 
             m_Manual = true;
-            tbBAK = new SyriFen.AppData.SYS_Databases(AppUtils.CgfConnectionString);
+            tbBAK = new SyriFen.AppData.SYS_Databases(AppUtils.CfgConnectionString);
             Execute(sqlServer, sqlDatabase);
             tbBAK = null;
             SaveLog();
@@ -141,7 +141,7 @@ namespace SyriFen.AppCode
 
             if (!m_Manual)
             {
-                SyriFen.AppData.SYS_Settings tbSET = new SyriFen.AppData.SYS_Settings(AppUtils.CgfConnectionString);
+                SyriFen.AppData.SYS_Settings tbSET = new SyriFen.AppData.SYS_Settings(AppUtils.CfgConnectionString);
                 tbSET.PK_IDRecord = 1;
 
                 if (tbSET.SELECT())
@@ -165,7 +165,7 @@ namespace SyriFen.AppCode
 
                             msg.From = new MailAddress(strFrom);
 
-                            string[] Dest = tbSET.SmtpTo.ToString().Split(';');
+                            string[] Dest = tbSET._SmtpTo.ToString().Split(';');
                             for (int i = 0; i != Dest.Length; i++) msg.To.Add(Dest[i]);
 
                             msg.Subject = Subject;
@@ -212,15 +212,15 @@ namespace SyriFen.AppCode
         private void LoadDefaults()
         {
             string str1 = "ELENCO DELLE OPERAZIONI DI BACKUP DI " + AppUtils.GetTitle().ToUpper() + " EFFETTUATE " + DateTime.Now.ToString("dddd d MMMM yyyy alle ore HH:mm:ss").ToUpper();
-            m_SepLenth = str1.Length;
+            m_SepLength = str1.Length;
             
-            string str2 = new string('-', m_SepLenth);
+            string str2 = new string('-', m_SepLength);
             m_LogErr.AppendLine(str2);
             m_LogErr.AppendLine(str1);
             m_LogErr.AppendLine(str2);
             m_LogErr.AppendLine();
 
-            SyriFen.AppData.SYS_Backup tb = new SyriFen.AppData.SYS_Backup(AppUtils.CgfConnectionString);
+            SyriFen.AppData.SYS_Backup tb = new SyriFen.AppData.SYS_Backup(AppUtils.CfgConnectionString);
             tb.PK_IDRecord = 1;
 
             if (tb.SELECT())
@@ -238,7 +238,7 @@ namespace SyriFen.AppCode
         
         private void Execute(string sqlServer, string sqlDatabase)
         {
-            iProg++; if (iProg > 1) m_LogErr.AppendLine(new string('-', m_SepLenth));
+            iProg++; if (iProg > 1) m_LogErr.AppendLine(new string('-', m_SepLength));
 
 	        string strMsg = ValueConverter.MakeZ(iProg, 3) + " - BACKUP DEL DATABASE '" +  sqlDatabase + "' SUL SERVER '" + sqlServer + "'";
 	        m_LogErr.Append(strMsg + "\n\n");

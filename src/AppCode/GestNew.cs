@@ -81,7 +81,7 @@ namespace SyriFen.AppCode
         /// </summary>
         internal static string SettingsServerPath()
         {
-            SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
+            SYS_Settings dbe = new SYS_Settings(AppUtils.CfgConnectionString);
             dbe.PK_IDRecord = 1;
             return dbe.SELECT() ? dbe._ServerPath.ToString() : string.Empty;
         }
@@ -92,7 +92,7 @@ namespace SyriFen.AppCode
         /// </summary>
         internal static void Copy(IDataReader Rsx, bool fCript)
         {
-            SYS_Databases tb = new SYS_Databases(AppUtils.CgfConnectionString);
+            SYS_Databases tb = new SYS_Databases(AppUtils.CfgConnectionString);
             while (Rsx.Read())
             {
                 if (Rsx[3].ToString().Trim().Length == 0) continue;

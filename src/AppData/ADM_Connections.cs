@@ -201,7 +201,7 @@ namespace SyriFen.AppData
 					_SQLDBName = rs["SQLDBName"].ToString().Trim();
 					_SQLUser = rs["SQLUser"].ToString().Trim();
 					_SQLPassw = rs["SQLPassw"].ToString().Trim();
-					if (rs["Audit"] == System.DBNull.Value) _Audit = null; else _Audit = (object)rs["Audit"];
+					if (rs["Audit"] == System.DBNull.Value) _Audit = null; else _Audit = rs["Audit"];
 
 				}
 				else
@@ -340,42 +340,42 @@ namespace SyriFen.AppData
 			param.ParameterName = "@p1";
 			param.IsNullable = true;
 			param.SourceColumn = "IDConnect";
-			if (_IDConnect.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _IDConnect;
+			if (_IDConnect.Length == 0) param.Value = System.DBNull.Value; else param.Value = _IDConnect;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p2";
 			param.IsNullable = true;
 			param.SourceColumn = "Descrizione";
-			if (_Descrizione.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _Descrizione;
+			if (_Descrizione.Length == 0) param.Value = System.DBNull.Value; else param.Value = _Descrizione;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p3";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLServer";
-			if (_SQLServer.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLServer;
+			if (_SQLServer.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLServer;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p4";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLDBName";
-			if (_SQLDBName.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLDBName;
+			if (_SQLDBName.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLDBName;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p5";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLUser";
-			if (_SQLUser.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLUser;
+			if (_SQLUser.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLUser;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p6";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLPassw";
-			if (_SQLPassw.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLPassw;
+			if (_SQLPassw.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLPassw;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
@@ -447,42 +447,42 @@ namespace SyriFen.AppData
 			param.ParameterName = "@p1";
 			param.IsNullable = true;
 			param.SourceColumn = "IDConnect";
-			if (_IDConnect.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _IDConnect;
+			if (_IDConnect.Length == 0) param.Value = System.DBNull.Value; else param.Value = _IDConnect;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p2";
 			param.IsNullable = true;
 			param.SourceColumn = "Descrizione";
-			if (_Descrizione.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _Descrizione;
+			if (_Descrizione.Length == 0) param.Value = System.DBNull.Value; else param.Value = _Descrizione;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p3";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLServer";
-			if (_SQLServer.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLServer;
+			if (_SQLServer.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLServer;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p4";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLDBName";
-			if (_SQLDBName.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLDBName;
+			if (_SQLDBName.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLDBName;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p5";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLUser";
-			if (_SQLUser.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLUser;
+			if (_SQLUser.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLUser;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();
 			param.ParameterName = "@p6";
 			param.IsNullable = true;
 			param.SourceColumn = "SQLPassw";
-			if (_SQLPassw.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLPassw;
+			if (_SQLPassw.Length == 0) param.Value = System.DBNull.Value; else param.Value = _SQLPassw;
 			cmd.Parameters.Add(param);
 
 			param = new SqlParameter();

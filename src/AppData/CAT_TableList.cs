@@ -292,14 +292,14 @@ namespace SyriFen.AppData
 			param.ParameterName = "Parameter1";
 			param.IsNullable = true;
 			param.SourceColumn = "TbName";
-			if (_TbName.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _TbName;
+			if (_TbName.Length == 0) param.Value = System.DBNull.Value; else param.Value = _TbName;
 			cmd.Parameters.Add(param);
 
 			param = new OleDbParameter();
 			param.ParameterName = "Parameter2";
 			param.IsNullable = true;
 			param.SourceColumn = "szQuery";
-			if (_szQuery.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _szQuery;
+			if (_szQuery.Length == 0) param.Value = System.DBNull.Value; else param.Value = _szQuery;
 			cmd.Parameters.Add(param);
 
 			param = new OleDbParameter();
@@ -371,14 +371,14 @@ namespace SyriFen.AppData
 			param.ParameterName = "Parameter1";
 			param.IsNullable = true;
 			param.SourceColumn = "TbName";
-			if (_TbName.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _TbName;
+			if (_TbName.Length == 0) param.Value = System.DBNull.Value; else param.Value = _TbName;
 			cmd.Parameters.Add(param);
 
 			param = new OleDbParameter();
 			param.ParameterName = "Parameter2";
 			param.IsNullable = true;
 			param.SourceColumn = "szQuery";
-			if (_szQuery.ToString().Length == 0) param.Value = System.DBNull.Value; else param.Value = _szQuery;
+			if (_szQuery.Length == 0) param.Value = System.DBNull.Value; else param.Value = _szQuery;
 			cmd.Parameters.Add(param);
 
 			param = new OleDbParameter();

@@ -29,7 +29,6 @@ namespace SyriFen.AppData
             m_errdescription = "";
             m_errnumber = 0;
             OleDbConnection cn = null;
-            OleDbException err;
             try
             {
                 cn = new OleDbConnection(m_connectionstring);
@@ -37,9 +36,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 return false;
             }
             OleDbCommand cmd = new OleDbCommand();
@@ -81,9 +79,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 rows = false;
             }
             finally
@@ -104,7 +101,6 @@ namespace SyriFen.AppData
             m_errdescription = "";
             m_errnumber = 0;
             OleDbConnection cn = null;
-            OleDbException err;
             try
             {
                 cn = new OleDbConnection(m_connectionstring);
@@ -112,9 +108,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 return 0;
             }
             OleDbCommand cmd = new OleDbCommand();
@@ -135,9 +130,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 numrows = 0;
             }
             finally
@@ -156,7 +150,6 @@ namespace SyriFen.AppData
             m_errdescription = "";
             m_errnumber = 0;
             OleDbConnection cn = null;
-            OleDbException err;
             try
             {
                 cn = new OleDbConnection(m_connectionstring);
@@ -164,9 +157,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 return 0;
             }
             OleDbCommand cmd = new OleDbCommand();
@@ -179,7 +171,7 @@ namespace SyriFen.AppData
             param.ParameterName = "Parameter1";
             param.IsNullable = true;
             param.SourceColumn = "IDDBMS";
-            if (_IDDBMS.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _IDDBMS;
+            if (_IDDBMS.Length == 0) param.Value = DBNull.Value; else param.Value = _IDDBMS;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
@@ -193,7 +185,7 @@ namespace SyriFen.AppData
             param.ParameterName = "Parameter3";
             param.IsNullable = true;
             param.SourceColumn = "Descrizione";
-            if (_Descrizione.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _Descrizione;
+            if (_Descrizione.Length == 0) param.Value = DBNull.Value; else param.Value = _Descrizione;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
@@ -207,35 +199,35 @@ namespace SyriFen.AppData
             param.ParameterName = "Parameter5";
             param.IsNullable = true;
             param.SourceColumn = "PathDB";
-            if (_PathDB.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _PathDB;
+            if (_PathDB.Length == 0) param.Value = DBNull.Value; else param.Value = _PathDB;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter6";
             param.IsNullable = true;
             param.SourceColumn = "SQLServer";
-            if (_SQLServer.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLServer;
+            if (_SQLServer.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLServer;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter7";
             param.IsNullable = true;
             param.SourceColumn = "SQLUser";
-            if (_SQLUser.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLUser;
+            if (_SQLUser.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLUser;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter8";
             param.IsNullable = true;
             param.SourceColumn = "SQLPassw";
-            if (_SQLPassw.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLPassw;
+            if (_SQLPassw.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLPassw;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter9";
             param.IsNullable = true;
             param.SourceColumn = "SQLDBName";
-            if (_SQLDBName.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLDBName;
+            if (_SQLDBName.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLDBName;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
@@ -250,9 +242,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 numrows = 0;
             }
             finally
@@ -270,7 +261,6 @@ namespace SyriFen.AppData
             m_errdescription = "";
             m_errnumber = 0;
             OleDbConnection cn = null;
-            OleDbException err;
             try
             {
                 cn = new OleDbConnection(m_connectionstring);
@@ -278,9 +268,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 return 0;
             }
             OleDbCommand cmd = new OleDbCommand();
@@ -294,7 +283,7 @@ namespace SyriFen.AppData
             param.ParameterName = "Parameter1";
             param.IsNullable = true;
             param.SourceColumn = "IDDBMS";
-            if (_IDDBMS.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _IDDBMS;
+            if (_IDDBMS.Length == 0) param.Value = DBNull.Value; else param.Value = _IDDBMS;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
@@ -308,7 +297,7 @@ namespace SyriFen.AppData
             param.ParameterName = "Parameter3";
             param.IsNullable = true;
             param.SourceColumn = "Descrizione";
-            if (_Descrizione.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _Descrizione;
+            if (_Descrizione.Length == 0) param.Value = DBNull.Value; else param.Value = _Descrizione;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
@@ -322,35 +311,35 @@ namespace SyriFen.AppData
             param.ParameterName = "Parameter5";
             param.IsNullable = true;
             param.SourceColumn = "PathDB";
-            if (_PathDB.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _PathDB;
+            if (_PathDB.Length == 0) param.Value = DBNull.Value; else param.Value = _PathDB;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter6";
             param.IsNullable = true;
             param.SourceColumn = "SQLServer";
-            if (_SQLServer.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLServer;
+            if (_SQLServer.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLServer;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter7";
             param.IsNullable = true;
             param.SourceColumn = "SQLUser";
-            if (_SQLUser.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLUser;
+            if (_SQLUser.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLUser;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter8";
             param.IsNullable = true;
             param.SourceColumn = "SQLPassw";
-            if (_SQLPassw.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLPassw;
+            if (_SQLPassw.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLPassw;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
             param.ParameterName = "Parameter9";
             param.IsNullable = true;
             param.SourceColumn = "SQLDBName";
-            if (_SQLDBName.ToString().Length == 0) param.Value = DBNull.Value; else param.Value = _SQLDBName;
+            if (_SQLDBName.Length == 0) param.Value = DBNull.Value; else param.Value = _SQLDBName;
             cmd.Parameters.Add(param);
 
             param = new OleDbParameter();
@@ -365,9 +354,8 @@ namespace SyriFen.AppData
             }
             catch (OleDbException ex)
             {
-                err = ex;
-                m_errdescription = err.Message;
-                m_errnumber = err.ErrorCode;
+                m_errdescription = ex.Message;
+                m_errnumber = ex.ErrorCode;
                 numrows = 0;
             }
             finally

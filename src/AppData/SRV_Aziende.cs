@@ -157,7 +157,6 @@ namespace SyriFen.AppData
 			m_errnumber = 0;
 
 			OleDbConnection cnt = null;
-			OleDbException dbex;
 			try
 			{
 				cnt = new OleDbConnection(m_connectionstring);
@@ -165,9 +164,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				return false;
 			}
 
@@ -216,9 +214,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				rtn = false;
 			}
 			finally
@@ -253,7 +250,6 @@ namespace SyriFen.AppData
 			m_errnumber = 0;
 
 			OleDbConnection cnt = null;
-			OleDbException dbex;
 			try
 			{
 				cnt = new OleDbConnection(m_connectionstring);
@@ -261,9 +257,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				return 0;
 			}
 
@@ -288,9 +283,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				rtn = 0;
 			}
 			finally
@@ -318,7 +312,6 @@ namespace SyriFen.AppData
 			m_errnumber = 0;
 
 			OleDbConnection cnt = null;
-			OleDbException dbex;
 			try
 			{
 				cnt = new OleDbConnection(m_connectionstring);
@@ -326,9 +319,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				return 0;
 			}
 
@@ -344,7 +336,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter1";
 			par.IsNullable = true;
 			par.SourceColumn = "IDAzienda";
-			if (_IDAzienda.ToString().Length == 0)
+			if (_IDAzienda.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _IDAzienda;
@@ -353,7 +345,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter2";
 			par.IsNullable = true;
 			par.SourceColumn = "RagSoc";
-			if (_RagSoc.ToString().Length == 0)
+			if (_RagSoc.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _RagSoc;
@@ -362,7 +354,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter3";
 			par.IsNullable = true;
 			par.SourceColumn = "DBGeVe";
-			if (_DBGeVe.ToString().Length == 0)
+			if (_DBGeVe.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _DBGeVe;
@@ -371,7 +363,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter4";
 			par.IsNullable = true;
 			par.SourceColumn = "IDCoGe";
-			if (_IDCoGe.ToString().Length == 0)
+			if (_IDCoGe.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _IDCoGe;
@@ -380,7 +372,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter5";
 			par.IsNullable = true;
 			par.SourceColumn = "DBCoGe";
-			if (_DBCoGe.ToString().Length == 0)
+			if (_DBCoGe.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _DBCoGe;
@@ -407,9 +399,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				rtn = 0;
 			}
 			finally
@@ -437,7 +428,6 @@ namespace SyriFen.AppData
 			m_errnumber = 0;
 
 			OleDbConnection cnt = null;
-			OleDbException dbex;
 			try
 			{
 				cnt = new OleDbConnection(m_connectionstring);
@@ -445,9 +435,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				return 0;
 			}
 
@@ -462,7 +451,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter1";
 			par.IsNullable = true;
 			par.SourceColumn = "IDAzienda";
-			if (_IDAzienda.ToString().Length == 0)
+			if (_IDAzienda.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _IDAzienda;
@@ -471,7 +460,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter2";
 			par.IsNullable = true;
 			par.SourceColumn = "RagSoc";
-			if (_RagSoc.ToString().Length == 0)
+			if (_RagSoc.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _RagSoc;
@@ -480,7 +469,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter3";
 			par.IsNullable = true;
 			par.SourceColumn = "DBGeVe";
-			if (_DBGeVe.ToString().Length == 0)
+			if (_DBGeVe.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _DBGeVe;
@@ -489,7 +478,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter4";
 			par.IsNullable = true;
 			par.SourceColumn = "IDCoGe";
-			if (_IDCoGe.ToString().Length == 0)
+			if (_IDCoGe.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _IDCoGe;
@@ -498,7 +487,7 @@ namespace SyriFen.AppData
 			par.ParameterName = "Parameter5";
 			par.IsNullable = true;
 			par.SourceColumn = "DBCoGe";
-			if (_DBCoGe.ToString().Length == 0)
+			if (_DBCoGe.Length == 0)
 				par.Value = System.DBNull.Value;
 			else
 				par.Value = _DBCoGe;
@@ -524,9 +513,8 @@ namespace SyriFen.AppData
 			}
 			catch(OleDbException ex)
 			{
-				dbex = ex;
-				m_errdescription = dbex.Message;
-				m_errnumber = dbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber = ex.ErrorCode;
 				rtn = 0;
 			}
 			finally

@@ -145,7 +145,6 @@ namespace SyriFen.AppData
 			m_errdescription = "";
 			m_errnumber = 0;
 			System.Data.OleDb.OleDbConnection sqlconnection1 = null;
-			System.Data.OleDb.OleDbException oledbex;
 			try
 			{
 				sqlconnection1 = new System.Data.OleDb.OleDbConnection(m_connectionstring);
@@ -153,9 +152,8 @@ namespace SyriFen.AppData
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				return false;
 			}
 			
@@ -198,9 +196,8 @@ namespace SyriFen.AppData
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				sqlconnection1.Dispose();
 				return false;
 			}
@@ -229,7 +226,6 @@ namespace SyriFen.AppData
 			m_errdescription = "";
 			m_errnumber = 0;
 			System.Data.OleDb.OleDbConnection sqlconnection1 = null;
-			System.Data.OleDb.OleDbException oledbex;
 			try
 			{
 				sqlconnection1 = new System.Data.OleDb.OleDbConnection(m_connectionstring);
@@ -237,17 +233,16 @@ namespace SyriFen.AppData
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				return 0;
 			}
-			System.Data.OleDb.OleDbCommand sqlselectcommand1 = new System.Data.OleDb.OleDbCommand();
+			System.Data.OleDb.OleDbCommand sqldeletecommand1 = new System.Data.OleDb.OleDbCommand();
 			System.Data.OleDb.OleDbParameter oledbparameter;
 			
-			sqlselectcommand1.Connection = sqlconnection1;
-			sqlselectcommand1.CommandText = "PARAMETERS Parameter1 Short; DELETE * FROM [SYS_Backup] WHERE ((IDRecord = [Parameter1]))";
-			sqlselectcommand1.CommandType = System.Data.CommandType.Text;
+			sqldeletecommand1.Connection = sqlconnection1;
+			sqldeletecommand1.CommandText = "PARAMETERS Parameter1 Short; DELETE * FROM [SYS_Backup] WHERE ((IDRecord = [Parameter1]))";
+			sqldeletecommand1.CommandType = System.Data.CommandType.Text;
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter1";
@@ -255,23 +250,22 @@ namespace SyriFen.AppData
 			oledbparameter.SourceColumn = "IDRecord";
 	  	oledbparameter.SourceVersion = System.Data.DataRowVersion.Original;
 			oledbparameter.Value = this._IDRecord;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqldeletecommand1.Parameters.Add(oledbparameter);
 			
 			
 			try
 			{
-				result = sqlselectcommand1.ExecuteNonQuery();
+				result = sqldeletecommand1.ExecuteNonQuery();
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				result = 0;
 			}
 			finally
 			{
-				sqlselectcommand1.Dispose();
+				sqldeletecommand1.Dispose();
 			}
 			if (sqlconnection1.State == System.Data.ConnectionState.Open)
 			{
@@ -287,7 +281,6 @@ namespace SyriFen.AppData
 			m_errdescription = "";
 			m_errnumber = 0;
 			System.Data.OleDb.OleDbConnection sqlconnection1 = null;
-			System.Data.OleDb.OleDbException oledbex;
 			try
 			{
 				sqlconnection1 = new System.Data.OleDb.OleDbConnection(m_connectionstring);
@@ -295,83 +288,81 @@ namespace SyriFen.AppData
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				return 0;
 			}
-			System.Data.OleDb.OleDbCommand sqlselectcommand1 = new System.Data.OleDb.OleDbCommand();
+			System.Data.OleDb.OleDbCommand sqlinsertcommand1 = new System.Data.OleDb.OleDbCommand();
 			System.Data.OleDb.OleDbParameter oledbparameter;
 		
 		
-			sqlselectcommand1.Connection = sqlconnection1;
-			sqlselectcommand1.CommandText = "PARAMETERS Parameter1 Short, Parameter2 Bit, Parameter3 Byte, Parameter4 Text ( 255 ), Parameter5 Text ( 255 ), Parameter6 Bit, Parameter7 Bit; INSERT INTO [SYS_Backup] ([IDRecord], [fShrink], [tNaming], [BackPath], [CopyPath], [fZIP], [fDelAfter]) VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [Parameter6], [Parameter7])";
-			sqlselectcommand1.CommandType = System.Data.CommandType.Text;
+			sqlinsertcommand1.Connection = sqlconnection1;
+			sqlinsertcommand1.CommandText = "PARAMETERS Parameter1 Short, Parameter2 Bit, Parameter3 Byte, Parameter4 Text ( 255 ), Parameter5 Text ( 255 ), Parameter6 Bit, Parameter7 Bit; INSERT INTO [SYS_Backup] ([IDRecord], [fShrink], [tNaming], [BackPath], [CopyPath], [fZIP], [fDelAfter]) VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [Parameter6], [Parameter7])";
+			sqlinsertcommand1.CommandType = System.Data.CommandType.Text;
 		
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter1";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "IDRecord";
 			oledbparameter.Value = this._IDRecord;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter2";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "fShrink";
 			oledbparameter.Value = this._fShrink;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter3";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "tNaming";
 			oledbparameter.Value = this._tNaming;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter4";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "BackPath";
-			if (this._BackPath.ToString().Length == 0)	oledbparameter.Value = System.DBNull.Value; else	oledbparameter.Value = this._BackPath;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			if (this._BackPath.Length == 0)	oledbparameter.Value = System.DBNull.Value; else	oledbparameter.Value = this._BackPath;
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter5";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "CopyPath";
-			if (this._CopyPath.ToString().Length == 0)	oledbparameter.Value = System.DBNull.Value; else	oledbparameter.Value = this._CopyPath;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			if (this._CopyPath.Length == 0)	oledbparameter.Value = System.DBNull.Value; else	oledbparameter.Value = this._CopyPath;
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter6";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "fZIP";
 			oledbparameter.Value = this._fZIP;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter7";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "fDelAfter";
 			oledbparameter.Value = this._fDelAfter;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlinsertcommand1.Parameters.Add(oledbparameter);
 			
 			
 			try
 			{
-				result = sqlselectcommand1.ExecuteNonQuery();
+				result = sqlinsertcommand1.ExecuteNonQuery();
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				result = 0;
 			}
 			finally
 			{
-				sqlselectcommand1.Dispose();
+				sqlinsertcommand1.Dispose();
 			}
 			
 			if (sqlconnection1.State == System.Data.ConnectionState.Open)
@@ -388,7 +379,6 @@ namespace SyriFen.AppData
 			m_errdescription = "";
 			m_errnumber = 0;
 			System.Data.OleDb.OleDbConnection sqlconnection1 = null;
-			System.Data.OleDb.OleDbException oledbex;
 			try
 			{
 				sqlconnection1 = new System.Data.OleDb.OleDbConnection(m_connectionstring);
@@ -396,83 +386,81 @@ namespace SyriFen.AppData
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				return 0;
 			}
-			System.Data.OleDb.OleDbCommand sqlselectcommand1 = new System.Data.OleDb.OleDbCommand();
+			System.Data.OleDb.OleDbCommand sqlupdatecommand1 = new System.Data.OleDb.OleDbCommand();
 			System.Data.OleDb.OleDbParameter oledbparameter;
 		
 		
-			sqlselectcommand1.Connection = sqlconnection1;
-			sqlselectcommand1.CommandText = "PARAMETERS Parameter1 Short, Parameter2 Bit, Parameter3 Byte, Parameter4 Text ( 255 ), Parameter5 Text ( 255 ), Parameter6 Bit, Parameter7 Bit; UPDATE [SYS_Backup] SET [fShrink] = [Parameter2], [tNaming] = [Parameter3], [BackPath] = [Parameter4], [CopyPath] = [Parameter5], [fZIP] = [Parameter6], [fDelAfter] = [Parameter7] WHERE ((IDRecord = [Parameter1]))";
-			sqlselectcommand1.CommandType = System.Data.CommandType.Text;
+			sqlupdatecommand1.Connection = sqlconnection1;
+			sqlupdatecommand1.CommandText = "PARAMETERS Parameter1 Short, Parameter2 Bit, Parameter3 Byte, Parameter4 Text ( 255 ), Parameter5 Text ( 255 ), Parameter6 Bit, Parameter7 Bit; UPDATE [SYS_Backup] SET [fShrink] = [Parameter2], [tNaming] = [Parameter3], [BackPath] = [Parameter4], [CopyPath] = [Parameter5], [fZIP] = [Parameter6], [fDelAfter] = [Parameter7] WHERE ((IDRecord = [Parameter1]))";
+			sqlupdatecommand1.CommandType = System.Data.CommandType.Text;
 		
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter1";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "IDRecord";
 			oledbparameter.Value = this._IDRecord;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter2";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "fShrink";
 			oledbparameter.Value = this._fShrink;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter3";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "tNaming";
 			oledbparameter.Value = this._tNaming;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter4";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "BackPath";
-			if (this._BackPath.ToString().Length == 0)	oledbparameter.Value = System.DBNull.Value; else	oledbparameter.Value = this._BackPath;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			if (this._BackPath.Length == 0)	oledbparameter.Value = System.DBNull.Value; else	oledbparameter.Value = this._BackPath;
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter5";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "CopyPath";
-			if (this._CopyPath.ToString().Length == 0)	oledbparameter.Value = System.DBNull.Value; else 	oledbparameter.Value = this._CopyPath;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			if (this._CopyPath.Length == 0)	oledbparameter.Value = System.DBNull.Value; else 	oledbparameter.Value = this._CopyPath;
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter6";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "fZIP";
 			oledbparameter.Value = this._fZIP;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			oledbparameter = new System.Data.OleDb.OleDbParameter();
 			oledbparameter.ParameterName = "Parameter7";
 			oledbparameter.IsNullable = true;
 			oledbparameter.SourceColumn = "fDelAfter";
 			oledbparameter.Value = this._fDelAfter;
-			sqlselectcommand1.Parameters.Add(oledbparameter);
+			sqlupdatecommand1.Parameters.Add(oledbparameter);
 			
 			
 			try
 			{
-				result = sqlselectcommand1.ExecuteNonQuery();
+				result = sqlupdatecommand1.ExecuteNonQuery();
 			}
 			catch (System.Data.OleDb.OleDbException ex)
 			{
-				oledbex = ex;
-				m_errdescription = oledbex.Message;
-				m_errnumber      = oledbex.ErrorCode;
+				m_errdescription = ex.Message;
+				m_errnumber      = ex.ErrorCode;
 				result = 0;
 			}
 			finally
 			{
-				sqlselectcommand1.Dispose();
+				sqlupdatecommand1.Dispose();
 			}
 			
 			if (sqlconnection1.State == System.Data.ConnectionState.Open)
@@ -528,7 +516,7 @@ namespace SyriFen.AppData
 			get { return (this.m_IDRecord); }
 			set 
 			{     
-				this.m_IDRecord = (Int16) value;      
+				this.m_IDRecord = value;      
 			}
 		}
 		public Boolean _fShrink
@@ -536,7 +524,7 @@ namespace SyriFen.AppData
 			get { return (this.m_fShrink); }
 			set 
 			{     
-				this.m_fShrink = (Boolean) value;      
+				this.m_fShrink = value;      
 			}
 		}
 		public Byte _tNaming
@@ -544,7 +532,7 @@ namespace SyriFen.AppData
 			get { return (this.m_tNaming); }
 			set 
 			{     
-				this.m_tNaming = (Byte) value;      
+				this.m_tNaming = value;      
 			}
 		}
 		public string _BackPath
@@ -552,13 +540,13 @@ namespace SyriFen.AppData
 			get { return (this.m_BackPath); }
 			set 
 			{    
-		  	if (((string) value.ToString()).Length > 255)
+		  	if (value.Length > 255)
 				{
-					this.m_BackPath = (string) value.Substring(0, 255);
+					this.m_BackPath = value.Substring(0, 255);
 				}
 				else
 				{
-					this.m_BackPath = (string) value;
+					this.m_BackPath = value;
 				}
 			}
 		}
@@ -567,13 +555,13 @@ namespace SyriFen.AppData
 			get { return (this.m_CopyPath); }
 			set 
 			{    
-		  	if (((string) value.ToString()).Length > 255)
+		  	if (value.Length > 255)
 				{
-					this.m_CopyPath = (string) value.Substring(0, 255);
+					this.m_CopyPath = value.Substring(0, 255);
 				}
 				else
 				{
-					this.m_CopyPath = (string) value;
+					this.m_CopyPath = value;
 				 }
 			}
 		}
@@ -582,7 +570,7 @@ namespace SyriFen.AppData
 			get { return (this.m_fZIP); }
 			set 
 			{     
-				this.m_fZIP = (Boolean) value;      
+				this.m_fZIP = value;      
 			}
 		}
 		public Boolean _fDelAfter
@@ -590,7 +578,7 @@ namespace SyriFen.AppData
 			get { return (this.m_fDelAfter); }
 			set 
 			{     
-				this.m_fDelAfter = (Boolean) value;      
+				this.m_fDelAfter = value;      
 			}
 		}
 		public string ErrorDescription

@@ -334,70 +334,70 @@ namespace SyriFen.AppData
 				return 0;
 			}
 			// ==========================================
-			System.Data.OleDb.OleDbCommand oinsComm = new System.Data.OleDb.OleDbCommand();
+			System.Data.OleDb.OleDbCommand oInsComm = new System.Data.OleDb.OleDbCommand();
 			System.Data.OleDb.OleDbParameter oParam = null;
 
-			oinsComm.Connection = oConn;
-			oinsComm.CommandText = "PARAMETERS Parameter1 Text ( 255 ), Parameter2 Text ( 255 ), Parameter3 Text ( 255 ), Parameter4 Text ( 255 ), Parameter5 Text ( 255 ), Parameter6 Text ( 255 ), Parameter7 Bit, Parameter8 Bit, Parameter9 Bit; INSERT INTO [SYS_Databases] ([SQLServer], [SQLDBName], [SQLUser], [SQLPassw], [IDAzienda], [RagSoc], [fAuto], [fDelete], [fSelect]) VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [Parameter6], [Parameter7], [Parameter8], [Parameter9])";
-			oinsComm.CommandType = System.Data.CommandType.Text;
+			oInsComm.Connection = oConn;
+			oInsComm.CommandText = "PARAMETERS Parameter1 Text ( 255 ), Parameter2 Text ( 255 ), Parameter3 Text ( 255 ), Parameter4 Text ( 255 ), Parameter5 Text ( 255 ), Parameter6 Text ( 255 ), Parameter7 Bit, Parameter8 Bit, Parameter9 Bit; INSERT INTO [SYS_Databases] ([SQLServer], [SQLDBName], [SQLUser], [SQLPassw], [IDAzienda], [RagSoc], [fAuto], [fDelete], [fSelect]) VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [Parameter6], [Parameter7], [Parameter8], [Parameter9])";
+			oInsComm.CommandType = System.Data.CommandType.Text;
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter1";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLServer";
-			if (_SQLServer.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLServer;
-			oinsComm.Parameters.Add(oParam);
+			if (_SQLServer.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLServer;
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter2";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLDBName";
-			if (_SQLDBName.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLDBName;
-			oinsComm.Parameters.Add(oParam);
+			if (_SQLDBName.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLDBName;
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter3";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLUser";
-			if (_SQLUser.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLUser;
-			oinsComm.Parameters.Add(oParam);
+			if (_SQLUser.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLUser;
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter4";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLPassw";
-			if (_SQLPassw.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLPassw;
-			oinsComm.Parameters.Add(oParam);
+			if (_SQLPassw.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLPassw;
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter5";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "IDAzienda";
-			if (_IDAzienda.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _IDAzienda;
-			oinsComm.Parameters.Add(oParam);
+			if (_IDAzienda.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _IDAzienda;
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter6";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "RagSoc";
-			if (_RagSoc.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _RagSoc;
-			oinsComm.Parameters.Add(oParam);
+			if (_RagSoc.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _RagSoc;
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter7";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "fAuto";
 			oParam.Value = _fAuto;
-			oinsComm.Parameters.Add(oParam);
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter8";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "fDelete";
 			oParam.Value = _fDelete;
-			oinsComm.Parameters.Add(oParam);
+			oInsComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter9";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "fSelect";
 			oParam.Value = _fSelect;
-			oinsComm.Parameters.Add(oParam);
+			oInsComm.Parameters.Add(oParam);
 			// ==========================================
 			try
 			{
-				retval = oinsComm.ExecuteNonQuery();
+				retval = oInsComm.ExecuteNonQuery();
 			}
 			catch (System.Data.OleDb.OleDbException exc)
 			{
@@ -407,7 +407,7 @@ namespace SyriFen.AppData
 			}
 			finally
 			{
-				oinsComm.Dispose();
+				oInsComm.Dispose();
 			}
 			// =========================================
 			if (oConn.State == System.Data.ConnectionState.Open)
@@ -449,37 +449,37 @@ namespace SyriFen.AppData
 			oParam.ParameterName = "Parameter1";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLServer";
-			if (_SQLServer.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLServer;
+			if (_SQLServer.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLServer;
 			oUpdComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter2";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLDBName";
-			if (_SQLDBName.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLDBName;
+			if (_SQLDBName.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLDBName;
 			oUpdComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter3";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLUser";
-			if (_SQLUser.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLUser;
+			if (_SQLUser.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLUser;
 			oUpdComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter4";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "SQLPassw";
-			if (_SQLPassw.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLPassw;
+			if (_SQLPassw.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _SQLPassw;
 			oUpdComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter5";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "IDAzienda";
-			if (_IDAzienda.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _IDAzienda;
+			if (_IDAzienda.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _IDAzienda;
 			oUpdComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter6";
 			oParam.IsNullable = true;
 			oParam.SourceColumn = "RagSoc";
-			if (_RagSoc.ToString().Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _RagSoc;
+			if (_RagSoc.Length == 0) oParam.Value = System.DBNull.Value; else oParam.Value = _RagSoc;
 			oUpdComm.Parameters.Add(oParam);
 			oParam = new System.Data.OleDb.OleDbParameter();
 			oParam.ParameterName = "Parameter7";

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.VisualBasic;
 
-#region DEFAULTS CODE
 namespace SyriFen
 {
 	namespace AppData
@@ -123,15 +122,13 @@ namespace SyriFen
 				m_errnumber = 0;
 
 				System.Data.OleDb.OleDbConnection myConnection = null;
-				System.Data.OleDb.OleDbException l_excError;
 
 				try {
 					myConnection = new System.Data.OleDb.OleDbConnection(m_connectionstring);
 					myConnection.Open();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					return false;
 				}
 
@@ -170,9 +167,8 @@ namespace SyriFen
 					}
 
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					retVal = false;
 				} finally {
 					if (myDataReader != null) {
@@ -200,15 +196,13 @@ namespace SyriFen
 				m_errnumber = 0;
 
 				System.Data.OleDb.OleDbConnection myConnection = null;
-				System.Data.OleDb.OleDbException l_excError;
 
 				try {
 					myConnection = new System.Data.OleDb.OleDbConnection(m_connectionstring);
 					myConnection.Open();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					return 0;
 				}
 
@@ -229,9 +223,8 @@ namespace SyriFen
 				try {
 					retVal = myCommand.ExecuteNonQuery();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					retVal = 0;
 				} finally {
 					myCommand.Dispose();
@@ -253,15 +246,13 @@ namespace SyriFen
 				m_errnumber = 0;
 
 				System.Data.OleDb.OleDbConnection myConnection = null;
-				System.Data.OleDb.OleDbException l_excError;
 
 				try {
 					myConnection = new System.Data.OleDb.OleDbConnection(m_connectionstring);
 					myConnection.Open();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					return 0;
 				}
 
@@ -281,7 +272,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter2";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defOutPath";
-				if (_defOutPath.ToString().Length == 0)
+				if (_defOutPath.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defOutPath;
@@ -290,7 +281,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter3";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defInPath";
-				if (_defInPath.ToString().Length == 0)
+				if (_defInPath.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defInPath;
@@ -299,7 +290,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter4";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defiAnno";
-				if (_defiAnno.ToString().Length == 0)
+				if (_defiAnno.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defiAnno;
@@ -308,7 +299,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter5";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defeAnno";
-				if (_defeAnno.ToString().Length == 0)
+				if (_defeAnno.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defeAnno;
@@ -323,9 +314,8 @@ namespace SyriFen
 				try {
 					retVal = myCommand.ExecuteNonQuery();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					retVal = 0;
 				} finally {
 					myCommand.Dispose();
@@ -347,14 +337,12 @@ namespace SyriFen
 				m_errnumber = 0;
 
 				System.Data.OleDb.OleDbConnection myConnection = null;
-				System.Data.OleDb.OleDbException l_excError;
 				try {
 					myConnection = new System.Data.OleDb.OleDbConnection(m_connectionstring);
 					myConnection.Open();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					return 0;
 				}
 
@@ -373,7 +361,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter2";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defOutPath";
-				if (_defOutPath.ToString().Length == 0)
+				if (_defOutPath.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defOutPath;
@@ -382,7 +370,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter3";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defInPath";
-				if (_defInPath.ToString().Length == 0)
+				if (_defInPath.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defInPath;
@@ -391,7 +379,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter4";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defiAnno";
-				if (_defiAnno.ToString().Length == 0)
+				if (_defiAnno.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defiAnno;
@@ -400,7 +388,7 @@ namespace SyriFen
 				myParam.ParameterName = "Parameter5";
 				myParam.IsNullable = true;
 				myParam.SourceColumn = "defeAnno";
-				if (_defeAnno.ToString().Length == 0)
+				if (_defeAnno.Length == 0)
 					myParam.Value = System.DBNull.Value;
 				else
 					myParam.Value = _defeAnno;
@@ -415,9 +403,8 @@ namespace SyriFen
 				try {
 					retVal = myCommand.ExecuteNonQuery();
 				} catch (System.Data.OleDb.OleDbException excError) {
-					l_excError = excError;
-					m_errdescription = l_excError.Message;
-					m_errnumber = l_excError.ErrorCode;
+					m_errdescription = excError.Message;
+					m_errnumber = excError.ErrorCode;
 					retVal = 0;
 				} finally {
 					myCommand.Dispose();
@@ -530,5 +517,3 @@ namespace SyriFen
 
 	}
 }
-
-#endregion

@@ -49,7 +49,7 @@ namespace SyriFen.AppData {
 					case 12: return _SmtpPassword;
 					case 13: return _SmtpFrom;
 					case 14: return _SmtpDisplayName;
-					case 15: return SmtpTo;
+					case 15: return _SmtpTo;
 					case 16: return _defOutPath;
 					case 17: return _defiAnno;
 					case 18: return _defeAnno;
@@ -73,7 +73,7 @@ namespace SyriFen.AppData {
 					case 12: _SmtpPassword = (string)value; break;
 					case 13: _SmtpFrom = (string)value; break;
 					case 14: _SmtpDisplayName = (string)value; break;
-					case 15: SmtpTo = (string)value; break;
+					case 15: _SmtpTo = (string)value; break;
 					case 16: _defOutPath = (string)value; break;
 					case 17: _defiAnno = (string)value; break;
 					case 18: _defeAnno = (string)value; break;
@@ -98,7 +98,7 @@ namespace SyriFen.AppData {
 					case "SmtpPassword": return _SmtpPassword;
 					case "SmtpFrom": return _SmtpFrom;
 					case "SmtpDisplayName": return _SmtpDisplayName;
-					case "SmtpTo": return SmtpTo;
+					case "SmtpTo": return _SmtpTo;
 					case "defOutPath": return _defOutPath;
 					case "defiAnno": return _defiAnno;
 					case "defeAnno": return _defeAnno;
@@ -122,7 +122,7 @@ namespace SyriFen.AppData {
 					case "SmtpPassword": _SmtpPassword = (string)value; break;
 					case "SmtpFrom": _SmtpFrom = (string)value; break;
 					case "SmtpDisplayName": _SmtpDisplayName = (string)value; break;
-					case "SmtpTo": SmtpTo = (string)value; break;
+					case "SmtpTo": _SmtpTo = (string)value; break;
 					case "defOutPath": _defOutPath = (string)value; break;
 					case "defiAnno": _defiAnno = (string)value; break;
 					case "defeAnno": _defeAnno = (string)value; break;
@@ -137,14 +137,12 @@ namespace SyriFen.AppData {
 			m_eof = true;
 			m_errdescription = ""; m_errnumber = 0;
 			OleDbConnection mycnn = null;
-			OleDbException oleDbEx;
 			try {
 				mycnn = new OleDbConnection(m_connectionstring);
 				mycnn.Open();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				return false;
 			}
 			OleDbCommand mycmd = new OleDbCommand();
@@ -215,8 +213,7 @@ namespace SyriFen.AppData {
 				}
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				retval = false;
 			}
 			finally {
@@ -238,14 +235,12 @@ namespace SyriFen.AppData {
 			int retval = 0;
 			m_errdescription = ""; m_errnumber = 0;
 			OleDbConnection mycnn = null;
-			OleDbException oleDbEx;
 			try {
 				mycnn = new OleDbConnection(m_connectionstring);
 				mycnn.Open();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				return 0;
 			}
 			OleDbCommand mycmd = new OleDbCommand();
@@ -265,8 +260,7 @@ namespace SyriFen.AppData {
 				retval = mycmd.ExecuteNonQuery();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				retval = 0;
 			}
 			finally {
@@ -282,14 +276,12 @@ namespace SyriFen.AppData {
 			int retval = 0;
 			m_errdescription = ""; m_errnumber = 0;
 			OleDbConnection mycnn = null;
-			OleDbException oleDbEx;
 			try {
 				mycnn = new OleDbConnection(m_connectionstring);
 				mycnn.Open();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				return 0;
 			}
 			OleDbCommand mycmd = new OleDbCommand();
@@ -309,19 +301,19 @@ VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [P
 			parm.ParameterName = "Parameter2";
 			parm.IsNullable = true;
 			parm.SourceColumn = "ServerPath";
-			if (m_ServerPath.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_ServerPath;
+			if (m_ServerPath.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_ServerPath;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter3";
 			parm.IsNullable = true;
 			parm.SourceColumn = "UpdateScript";
-			if (m_UpdateScript.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_UpdateScript;
+			if (m_UpdateScript.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_UpdateScript;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter4";
 			parm.IsNullable = true;
 			parm.SourceColumn = "CreateScript";
-			if (m_CreateScript.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_CreateScript;
+			if (m_CreateScript.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_CreateScript;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter5";
@@ -345,7 +337,7 @@ VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [P
 			parm.ParameterName = "Parameter8";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpServer";
-			if (m_SmtpServer.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpServer;
+			if (m_SmtpServer.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpServer;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter9";
@@ -369,56 +361,55 @@ VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [P
 			parm.ParameterName = "Parameter12";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpUser";
-			if (m_SmtpUser.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpUser;
+			if (m_SmtpUser.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpUser;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter13";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpPassword";
-			if (m_SmtpPassword.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpPassword;
+			if (m_SmtpPassword.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpPassword;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter14";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpFrom";
-			if (m_SmtpFrom.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpFrom;
+			if (m_SmtpFrom.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpFrom;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter15";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpDisplayName";
-			if (m_SmtpDisplayName.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpDisplayName;
+			if (m_SmtpDisplayName.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpDisplayName;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter16";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpTo";
-			if (m_SmtpTo.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpTo;
+			if (m_SmtpTo.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpTo;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter17";
 			parm.IsNullable = true;
 			parm.SourceColumn = "defOutPath";
-			if (m_defOutPath.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defOutPath;
+			if (m_defOutPath.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defOutPath;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter18";
 			parm.IsNullable = true;
 			parm.SourceColumn = "defiAnno";
-			if (m_defiAnno.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defiAnno;
+			if (m_defiAnno.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defiAnno;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter19";
 			parm.IsNullable = true;
 			parm.SourceColumn = "defeAnno";
-			if (m_defeAnno.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defeAnno;
+			if (m_defeAnno.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defeAnno;
 			mycmd.Parameters.Add(parm);
 			try {
 				retval = mycmd.ExecuteNonQuery();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				retval = 0;
 			}
 			finally {
@@ -434,14 +425,12 @@ VALUES ([Parameter1], [Parameter2], [Parameter3], [Parameter4], [Parameter5], [P
 			int retval = 0;
 			m_errdescription = ""; m_errnumber = 0;
 			OleDbConnection mycnn = null;
-			OleDbException oleDbEx;
 			try {
 				mycnn = new OleDbConnection(m_connectionstring);
 				mycnn.Open();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				return 0;
 			}
 			OleDbCommand mycmd = new OleDbCommand();
@@ -462,19 +451,19 @@ WHERE ((IDRecord = [Parameter1]))";
 			parm.ParameterName = "Parameter2";
 			parm.IsNullable = true;
 			parm.SourceColumn = "ServerPath";
-			if (m_ServerPath.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_ServerPath;
+			if (m_ServerPath.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_ServerPath;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter3";
 			parm.IsNullable = true;
 			parm.SourceColumn = "UpdateScript";
-			if (m_UpdateScript.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_UpdateScript;
+			if (m_UpdateScript.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_UpdateScript;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter4";
 			parm.IsNullable = true;
 			parm.SourceColumn = "CreateScript";
-			if (m_CreateScript.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_CreateScript;
+			if (m_CreateScript.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_CreateScript;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter5";
@@ -498,7 +487,7 @@ WHERE ((IDRecord = [Parameter1]))";
 			parm.ParameterName = "Parameter8";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpServer";
-			if (m_SmtpServer.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpServer;
+			if (m_SmtpServer.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpServer;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter9";
@@ -522,56 +511,55 @@ WHERE ((IDRecord = [Parameter1]))";
 			parm.ParameterName = "Parameter12";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpUser";
-			if (m_SmtpUser.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpUser;
+			if (m_SmtpUser.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpUser;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter13";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpPassword";
-			if (m_SmtpPassword.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpPassword;
+			if (m_SmtpPassword.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpPassword;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter14";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpFrom";
-			if (m_SmtpFrom.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpFrom;
+			if (m_SmtpFrom.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpFrom;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter15";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpDisplayName";
-			if (m_SmtpDisplayName.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpDisplayName;
+			if (m_SmtpDisplayName.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpDisplayName;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter16";
 			parm.IsNullable = true;
 			parm.SourceColumn = "SmtpTo";
-			if (m_SmtpTo.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpTo;
+			if (m_SmtpTo.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_SmtpTo;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter17";
 			parm.IsNullable = true;
 			parm.SourceColumn = "defOutPath";
-			if (m_defOutPath.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defOutPath;
+			if (m_defOutPath.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defOutPath;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter18";
 			parm.IsNullable = true;
 			parm.SourceColumn = "defiAnno";
-			if (m_defiAnno.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defiAnno;
+			if (m_defiAnno.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defiAnno;
 			mycmd.Parameters.Add(parm);
 			parm = new OleDbParameter();
 			parm.ParameterName = "Parameter19";
 			parm.IsNullable = true;
 			parm.SourceColumn = "defeAnno";
-			if (m_defeAnno.ToString().Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defeAnno;
+			if (m_defeAnno.Length == 0) parm.Value = System.DBNull.Value; else parm.Value = m_defeAnno;
 			mycmd.Parameters.Add(parm);
 			try {
 				retval = mycmd.ExecuteNonQuery();
 			}
 			catch (OleDbException err) {
-				oleDbEx = err;
-				m_errdescription = oleDbEx.Message; m_errnumber = oleDbEx.ErrorCode;
+				m_errdescription = err.Message; m_errnumber = err.ErrorCode;
 				retval = 0;
 			}
 			finally {
@@ -749,7 +737,7 @@ WHERE ((IDRecord = [Parameter1]))";
 				}
 			}
 		}
-		public string SmtpTo {
+		public string _SmtpTo {
 			get { return m_SmtpTo; }
 			set { m_SmtpTo = value; }
 		}

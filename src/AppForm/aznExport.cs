@@ -17,14 +17,14 @@ namespace SyriFen.AppForm
         {
             InitializeComponent();
 
-            this.taADO.Connection.ConnectionString = AppUtils.CgfConnectionString;
+            this.taADO.Connection.ConnectionString = AppUtils.CfgConnectionString;
             this.taADO.Fill(this.dsADO.sp_S0004COMB);
             cboAzienda.DataSource = this.bsADO;
             cboAzienda.DisplayMember = "RagioneSoc";
             cboAzienda.ValueMember = "IDAzienda";
 
             // Recupero parametri di default
-            SyriFen.AppData.SYS_Defaults sys_Defaults = new AppData.SYS_Defaults(AppUtils.CgfConnectionString);
+            SyriFen.AppData.SYS_Defaults sys_Defaults = new AppData.SYS_Defaults(AppUtils.CfgConnectionString);
             sys_Defaults.PK_IDRecord = 1;
             if (sys_Defaults.SELECT())
             {
@@ -87,7 +87,7 @@ namespace SyriFen.AppForm
             }
 
             // Salvo i default
-            SyriFen.AppData.SYS_Defaults sys_Defaults = new AppData.SYS_Defaults(AppUtils.CgfConnectionString);
+            SyriFen.AppData.SYS_Defaults sys_Defaults = new AppData.SYS_Defaults(AppUtils.CfgConnectionString);
             sys_Defaults.PK_IDRecord = 1;
             if (!sys_Defaults.SELECT()) sys_Defaults.INSERT();
             sys_Defaults._defiAnno = iAnno.Text.ToString();
@@ -105,7 +105,7 @@ namespace SyriFen.AppForm
             string strRagSoc = "";
             bool fRecovery = false;
 
-            ZetaOleDb zOleDb = new ZetaOleDb(AppUtils.CgfConnectionString, "sp_S0005DATA", CommandType.StoredProcedure);
+            ZetaOleDb zOleDb = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0005DATA", CommandType.StoredProcedure);
             zOleDb.AppendParam(strIDAzienda);
             if (zOleDb.HasRows)
             {

@@ -25,7 +25,7 @@ namespace SyriFen.AppForm
 			byte tNaming = 3;
 			BackPath.Text = AppUtils.DefaultBakPath;
 
-			SYS_Backup tb = new SYS_Backup(AppUtils.CgfConnectionString);
+			SYS_Backup tb = new SYS_Backup(AppUtils.CfgConnectionString);
 			tb.PK_IDRecord = 1;
 			if (tb.SELECT())
 			{

@@ -21,12 +21,12 @@ namespace SyriFen.AppForm
 
 	using ValueConverter = SyriFen.AppCode.ValueConverter;
 	using Zeta = SyriFen.AppCode.Zeta;
-	using zZetaOleDb = SyriFen.AppCode.ZetaOleDb;
+	using ZetaOleDb = SyriFen.AppCode.ZetaOleDb;
 	using GestNew = SyriFen.AppCode.GestNew;
 	using GestOld = SyriFen.AppCode.GestOld;
 	using DataAccess = SyriFen.AppCode.DataAccess;
 	using AppUtils = SyriFen.AppCode.AppUtils;
-	using zcript = SyriFen.AppCode.cript;
+	using cript = SyriFen.AppCode.cript;
 
 
 
@@ -112,7 +112,7 @@ namespace SyriFen.AppForm
 				panel3.BackColor = Color.LightBlue;
 			}
 
-			AppData.SYS_Defaults definfo = new AppData.SYS_Defaults(AppUtils.CgfConnectionString);
+			AppData.SYS_Defaults definfo = new AppData.SYS_Defaults(AppUtils.CfgConnectionString);
 
 			definfo.PK_IDRecord = 1;
 			if (definfo.SELECT())
@@ -122,7 +122,7 @@ namespace SyriFen.AppForm
 
 			string sServerLast = string.Empty;
 
-			zZetaOleDb oZeta = new zZetaOleDb(AppUtils.CgfConnectionString, "sp_S0001DATA", CommandType.StoredProcedure);
+			ZetaOleDb oZeta = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0001DATA", CommandType.StoredProcedure);
 
 			OleDbDataReader Rsx = oZeta.ExecuteReader();
 			if (Rsx != null)
@@ -144,7 +144,7 @@ namespace SyriFen.AppForm
 				LoadInfo();
 			}
 
-			AppData.SYS_Settings setupinfo = new AppData.SYS_Settings(AppUtils.CgfConnectionString);
+			AppData.SYS_Settings setupinfo = new AppData.SYS_Settings(AppUtils.CfgConnectionString);
 
 			setupinfo.PK_IDRecord = 1;
 			if (setupinfo.SELECT())
@@ -178,7 +178,7 @@ namespace SyriFen.AppForm
 
 			Cursor.Current = Cursors.WaitCursor;
 
-			zZetaOleDb oZeta = new zZetaOleDb(AppUtils.CgfConnectionString, "sp_S0002DATA", CommandType.StoredProcedure);
+			ZetaOleDb oZeta = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0002DATA", CommandType.StoredProcedure);
 			oZeta.AppendParam(sServer);
 
 			OleDbDataReader Rsx = oZeta.ExecuteReader();
@@ -467,30 +467,30 @@ namespace SyriFen.AppForm
 			string sBaseZone = string.Empty;
 			string sNumber = string.Empty;
 			
-			bool fConventioNaming = (sIDAzienda.Length == 7);
-			if (fConventioNaming) {
+			bool fConventionNaming = (sIDAzienda.Length == 7);
+			if (fConventionNaming) {
 				sBaseZone = sIDAzienda.Substring(0, 2).ToUpper();
 				sNumber = sIDAzienda.Substring(2).ToUpper();
 
 				if (string.Compare(sBaseZone, "AA", true) != 0 && string.Compare(sBaseZone, "SA", true) != 0)
-					fConventioNaming = false;
+					fConventionNaming = false;
              
-				if (fConventioNaming) {
+				if (fConventionNaming) {
 					for (int iP = 0; iP != sNumber.Length; iP++)
 						if ((sNumber[iP] < '0' || sNumber[iP] > '9')) {
-							fConventioNaming = false;
+							fConventionNaming = false;
 							break;
 						}
 				}
 			}
         
-			if (fConventioNaming == false)
+			if (fConventionNaming == false)
 				if (AppUtils.DoMsg("ATTENZIONE, il codice aziendale non è conforme alle convenzioni addottate.@@CONTINUARE ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 					return false;
 
 			string sDatabase = txtDatabase.Text.ToString();
 
-			if (fConventioNaming) {
+			if (fConventionNaming) {
 				if (string.Compare(sBaseZone, "AA", true) == 0)
 					sDatabase = "ZALMERO_" + sNumber;
 				else if (string.Compare(sBaseZone, "SA", true) == 0)
@@ -532,7 +532,7 @@ namespace SyriFen.AppForm
 				{
 					string cmdSQL = "SELECT SRV_DBMS.SQLDBName FROM SRV_DBMS RIGHT JOIN SRV_Aziende ON SRV_DBMS.IDDBMS = SRV_Aziende.DBCoGe WHERE (((SRV_Aziende.IDCoGe)='" + SqlText(sIDAzienda) + "'))";
 
-					zZetaOleDb oZeta = new zZetaOleDb(cnnString, cmdSQL, CommandType.Text);
+					ZetaOleDb oZeta = new ZetaOleDb(cnnString, cmdSQL, CommandType.Text);
 					if (oZeta.HasRows)
 					{
 						OleDbDataReader Rsx = oZeta.Rows;
@@ -647,7 +647,7 @@ namespace SyriFen.AppForm
 			if (chkAppendAzn.Checked)
 			{
 				string sSetupSQL = string.Empty;
-				AppData.SYS_Settings setupinfo = new AppData.SYS_Settings(AppUtils.CgfConnectionString);
+				AppData.SYS_Settings setupinfo = new AppData.SYS_Settings(AppUtils.CfgConnectionString);
 
 				setupinfo.PK_IDRecord = 1;
 				if (setupinfo.SELECT())
@@ -701,28 +701,28 @@ namespace SyriFen.AppForm
 
 			SetStatus(false);
 
-			string WarnigMessage = string.Empty;
+			string WarningMessage = string.Empty;
 			if (fWarning)
 			{
 				if (chkAppendAzn.Checked)
-					WarnigMessage = "Codice: " + txtIDAzienda.Text.ToString().ToUpper() + 
+					WarningMessage = "Codice: " + txtIDAzienda.Text.ToString().ToUpper() + 
 						"\rAzienda: " + txtRagSociale.Text.ToString().ToUpper() + 
 						"\r\rATTENZIONE, si sono verificati errori durante l'esecuzione dello script di aggiornamento del database !";
 				else
-					WarnigMessage = "ATTENZIONE, si sono verificati errori durante l'esecuzione dello script di aggiornamento del database !";
+					WarningMessage = "ATTENZIONE, si sono verificati errori durante l'esecuzione dello script di aggiornamento del database !";
 
-				ShowLog(sErrorMessage, WarnigMessage);
+				ShowLog(sErrorMessage, WarningMessage);
 			}
 			else
 			{
 				if (chkAppendAzn.Checked)
-					WarnigMessage = "Codice: " + txtIDAzienda.Text.ToString().ToUpper() +
+					WarningMessage = "Codice: " + txtIDAzienda.Text.ToString().ToUpper() +
 						"\rAzienda: " + txtRagSociale.Text.ToString().ToUpper() +
 						"\r\rDatabase ripristinato con successo !";
 				else
-					WarnigMessage = "Database ripristinato con successo !";
+					WarningMessage = "Database ripristinato con successo !";
 
-				AppUtils.DoMsg(WarnigMessage);
+				AppUtils.DoMsg(WarningMessage);
 			}
 
 			return true;
@@ -808,7 +808,7 @@ namespace SyriFen.AppForm
 			// ................ SET Connect ......
 			if (sIDConnect.Length != 0) {
 				Zeta oCnn1 = new Zeta(cnnString, "sp_U0002CONF", CommandType.StoredProcedure);
-				oCnn1.AppendParam(zcript.CriptString(sPassword));
+				oCnn1.AppendParam(cript.CriptString(sPassword));
 				oCnn1.AppendParam(DateTime.Now);
 				oCnn1.AppendParam(sIDConnect);
 				oCnn1.ExecuteNonQuery();
@@ -835,7 +835,7 @@ namespace SyriFen.AppForm
 				oCnn1.AppendParam("SQLServer", sServer);
 				oCnn1.AppendParam("SQLDBName", sDatabase);
 				oCnn1.AppendParam("SQLUser", sUser);
-				oCnn1.AppendParam("SQLPassw", zcript.CriptString(sPassword));
+				oCnn1.AppendParam("SQLPassw", cript.CriptString(sPassword));
 				oCnn1.AppendParam("Audit", DateTime.Now);
 				oCnn1.ExecuteNonQuery();
 
@@ -888,9 +888,9 @@ namespace SyriFen.AppForm
 			return true;
 		}
 
-		private void ShowLog(string ErrorMessage, string WarnigMessage)
+		private void ShowLog(string ErrorMessage, string WarningMessage)
 		{
-			string Message = WarnigMessage + "@Visualizzare l'elenco ?";
+			string Message = WarningMessage + "@Visualizzare l'elenco ?";
 
 			if (AppUtils.DoMsg(Message, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
@@ -1025,7 +1025,7 @@ namespace SyriFen.AppForm
 
 			if (fileName.Text.ToString().Length != 0)
 			{
-				AppData.SYS_Defaults definfo = new AppData.SYS_Defaults(AppUtils.CgfConnectionString);
+				AppData.SYS_Defaults definfo = new AppData.SYS_Defaults(AppUtils.CfgConnectionString);
 				definfo.PK_IDRecord = 1;
 
 				if (!definfo.SELECT())

@@ -19,7 +19,7 @@ namespace SyriFen.AppForm
 		{
 			InitializeComponent();
 
-			SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
+			SYS_Settings dbe = new SYS_Settings(AppUtils.CfgConnectionString);
 			dbe.PK_IDRecord = 1;
 			if (!dbe.SELECT())
             {
@@ -41,7 +41,7 @@ namespace SyriFen.AppForm
 			SmtpPassword.Text = dbe._SmtpPassword.ToString();
 			SmtpFrom.Text = dbe._SmtpFrom.ToString();
 			SmtpDisplayName.Text = dbe._SmtpDisplayName.ToString();
-			SmtpTo.Text = dbe.SmtpTo.ToString();
+			SmtpTo.Text = dbe._SmtpTo.ToString();
 
 			 
 			dbe = null;
@@ -205,7 +205,7 @@ namespace SyriFen.AppForm
 				object objSmtpPort = null;
 				if (SmtpPort.Text.Length != 0) objSmtpPort = SmtpPort.Text.ToString();
 
-				SYS_Settings dbe = new SYS_Settings(AppUtils.CgfConnectionString);
+				SYS_Settings dbe = new SYS_Settings(AppUtils.CfgConnectionString);
 				dbe.PK_IDRecord = 1;
 				if (!dbe.SELECT()) dbe.INSERT();
 				dbe._ServerPath = ServerPath.Text;
@@ -222,7 +222,7 @@ namespace SyriFen.AppForm
 				dbe._SmtpPassword = SmtpPassword.Text.ToString();
 				dbe._SmtpFrom = SmtpFrom.Text.ToString();
 				dbe._SmtpDisplayName = SmtpDisplayName.Text.ToString();
-				dbe.SmtpTo = SmtpTo.Text.ToString();
+				dbe._SmtpTo = SmtpTo.Text.ToString();
 				dbe.UPDATE();
 				dbe = null;
 

@@ -137,7 +137,7 @@ namespace SyriFen.Tests
 		/// <summary>Settings record 1 for the given Diogene folder, and its companies read into SYS_Databases.</summary>
 		protected static void Setup(int version, string updateScript = "", Smtp smtp = null)
 		{
-			var s = new SYS_Settings(AppUtils.CgfConnectionString);
+			var s = new SYS_Settings(AppUtils.CfgConnectionString);
 			s.PK_IDRecord = 1;
 			s._ServerPath = version == 3 ? Env.V3 : Env.V2;
 			s._CreateScript = Env.Script("create.sql");
@@ -146,7 +146,7 @@ namespace SyriFen.Tests
 			if (smtp != null)
 			{
 				s._SmtpSendLog = true; s._SmtpServer = "127.0.0.1"; s._SmtpPort = smtp.Port.ToString();
-				s._SmtpFrom = "backup@syrifen.it"; s.SmtpTo = "admin@syrifen.it";
+				s._SmtpFrom = "backup@syrifen.it"; s._SmtpTo = "admin@syrifen.it";
 			}
 			Assert.True(s.INSERT() == 1, s.ErrorDescription);
 			Assert.True(version == 3 ? new GestNew().Read() : new GestOld().Read());
@@ -154,7 +154,7 @@ namespace SyriFen.Tests
 
 		protected static void Backup(string backPath, byte naming, string copyPath = "", bool zip = false, bool delAfter = false, bool shrink = false)
 		{
-			var b = new SYS_Backup(AppUtils.CgfConnectionString);
+			var b = new SYS_Backup(AppUtils.CfgConnectionString);
 			b.PK_IDRecord = 1; b._BackPath = backPath; b._tNaming = naming; b._CopyPath = copyPath; b._fZIP = zip; b._fDelAfter = delAfter; b._fShrink = shrink;
 			Assert.Equal(1, b.INSERT());
 		}
@@ -168,7 +168,7 @@ namespace SyriFen.Tests
 
 		protected static object Jet(string query)
 		{
-			var z = new ZetaOleDb(AppUtils.CgfConnectionString, query, System.Data.CommandType.Text);
+			var z = new ZetaOleDb(AppUtils.CfgConnectionString, query, System.Data.CommandType.Text);
 			object v = z.ZeroValue();
 			z.Close();
 			return v;
@@ -176,7 +176,7 @@ namespace SyriFen.Tests
 
 		protected static SYS_Databases Database(string db)
 		{
-			var d = new SYS_Databases(AppUtils.CgfConnectionString);
+			var d = new SYS_Databases(AppUtils.CfgConnectionString);
 			d.PK0_SQLServer = Env.Server; d.PK1_SQLDBName = db;
 			return d.SELECT() ? d : null;
 		}

@@ -56,7 +56,7 @@ namespace SyriFen.Tests
 			Ui.Reset();
 			Ui.Click(f, "cmdUpdate_Click");
 			Assert.Empty(Ui.Messages);
-			var s = new SYS_Settings(AppUtils.CgfConnectionString) { PK_IDRecord = 1 };
+			var s = new SYS_Settings(AppUtils.CfgConnectionString) { PK_IDRecord = 1 };
 			Assert.True(s.SELECT());
 			Assert.Equal(Env.V3, s._ServerPath);
 			Assert.Equal(Env.Script("update.sql"), s._UpdateScript);
@@ -123,7 +123,7 @@ namespace SyriFen.Tests
 				Assert.Equal(0, Convert.ToInt32(Env.Scalar("J3_CHECK", "SELECT COUNT(*) FROM TBL_AnagAzienda")));
 			}
 			finally { Env.Drop("J3_CHECK"); }
-			var d = new SYS_Defaults(AppUtils.CgfConnectionString) { PK_IDRecord = 1 };
+			var d = new SYS_Defaults(AppUtils.CfgConnectionString) { PK_IDRecord = 1 };
 			Assert.True(d.SELECT());
 			Assert.Equal(new[] { "2023", "2024", Tmp }, new[] { d._defiAnno, d._defeAnno, d._defOutPath });
 		}
@@ -260,12 +260,12 @@ namespace SyriFen.Tests
 		[Fact]
 		public void J9_records_of_the_Jet_files()
 		{
-			string cfg = AppUtils.CgfConnectionString;
-			var s = new SYS_Settings(cfg) { PK_IDRecord = 1, _ServerPath = "/srv", _SmtpPort = "25", _IDVersion = 3, SmtpTo = "a@b.it" };
+			string cfg = AppUtils.CfgConnectionString;
+			var s = new SYS_Settings(cfg) { PK_IDRecord = 1, _ServerPath = "/srv", _SmtpPort = "25", _IDVersion = 3, _SmtpTo = "a@b.it" };
 			Assert.Equal(1, s.INSERT());
 			s = new SYS_Settings(cfg) { PK_IDRecord = 1 };
 			Assert.True(s.SELECT());
-			Assert.Equal(new object[] { "/srv", "25", "3", "a@b.it" }, new object[] { s._ServerPath, s._SmtpPort.ToString(), s._IDVersion.ToString(), s.SmtpTo });
+			Assert.Equal(new object[] { "/srv", "25", "3", "a@b.it" }, new object[] { s._ServerPath, s._SmtpPort.ToString(), s._IDVersion.ToString(), s._SmtpTo });
 			s._ServerPath = "/nuovo"; Assert.Equal(1, s.UPDATE()); Assert.True(s.SELECT()); Assert.Equal("/nuovo", s._ServerPath);
 			Assert.Equal(1, s.DELETE()); Assert.False(s.SELECT());
 
@@ -354,7 +354,7 @@ namespace SyriFen.Tests
 		public void J11_data_access_helpers()
 		{
 			Assert.True(DataAccess.TestConnection(Env.Server, Env.User, Env.Password, "SAI_00002", DataAccess.AdoLibrary.SqlClientLibrary, false, false));
-			Assert.True(DataAccess.TestConnection(AppUtils.CgfConnectionString, DataAccess.AdoLibrary.OleDbLibrary, false, false));
+			Assert.True(DataAccess.TestConnection(AppUtils.CfgConnectionString, DataAccess.AdoLibrary.OleDbLibrary, false, false));
 			Assert.Equal(@"C:\MSSQL\BACKUP\", DataAccess.GetDefaultBackupFolder(Env.Server, Env.User, Env.Password));
 			Assert.Equal("3.0.0", DataAccess.DBVersion(Env.Server, Env.User, Env.Password, "ZALMERO_00001"));
 			Assert.True(DataAccess.ExecuteNonQuery(Env.Cnn("master"), "CREATE DATABASE J11_DB\nGO\nUSE J11_DB\nGO\nCREATE TABLE T (ID int, Nome nvarchar(20))"));
@@ -376,9 +376,9 @@ namespace SyriFen.Tests
 				z = new Zeta(Env.Cnn("DIOGENE_ADM"), "sp_S0031CONF", CommandType.StoredProcedure);
 				z.AppendParam("AA00001"); Assert.Equal(1, Convert.ToInt32(z.ZeroValue())); z.Close();
 
-				var o = new ZetaOleDb(AppUtils.CgfConnectionString, "INSERT INTO SYS_Databases (SQLServer, SQLDBName, SQLUser, SQLPassw, fSelect) VALUES ('S1', 'D1', 'u1', 'p1', True)", CommandType.Text);
+				var o = new ZetaOleDb(AppUtils.CfgConnectionString, "INSERT INTO SYS_Databases (SQLServer, SQLDBName, SQLUser, SQLPassw, fSelect) VALUES ('S1', 'D1', 'u1', 'p1', True)", CommandType.Text);
 				Assert.Equal(1, o.ExecuteNonQuery()); o.Close();
-				o = new ZetaOleDb(AppUtils.CgfConnectionString, "sp_S0002DATA", CommandType.StoredProcedure);
+				o = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0002DATA", CommandType.StoredProcedure);
 				o.AppendParam("s1");
 				Assert.True(o.HasRows);
 				var rs = o.Rows; rs.Read(); Assert.Equal("p1", rs["SQLPassw"]); o.Close();

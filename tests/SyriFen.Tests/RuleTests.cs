@@ -39,7 +39,7 @@ namespace SyriFen.Tests
 				"ATTENZIONE, percorso procedura server Diogene non valido !",
 				"ATTENZIONE, indirizzo e-mail del destinatario non valido !",
 				"ATTENZIONE, indirizzo e-mail del mittente non valido !" }, Ui.Messages);
-			var s = new SYS_Settings(AppUtils.CgfConnectionString) { PK_IDRecord = 1 };
+			var s = new SYS_Settings(AppUtils.CfgConnectionString) { PK_IDRecord = 1 };
 			Assert.True(s.SELECT());
 			Assert.Equal("", s._ServerPath);
 			Assert.Null(s._IDVersion);
@@ -53,7 +53,7 @@ namespace SyriFen.Tests
 			int databases = Env.Rows("master", "SELECT name FROM sysdatabases").Count;
 			Export("AA00001", "2023", "2024", Path.Combine(Tmp, "manca"));
 			Assert.Equal(new[] { "ATTENZIONE, posizione di salvataggio errata !" }, Ui.Messages);
-			Assert.False(new SYS_Defaults(AppUtils.CgfConnectionString) { PK_IDRecord = 1 }.SELECT());
+			Assert.False(new SYS_Defaults(AppUtils.CfgConnectionString) { PK_IDRecord = 1 }.SELECT());
 
 			Ui.Reset();
 			Export("AA00001", "2031", "2030", Tmp);
@@ -158,7 +158,7 @@ namespace SyriFen.Tests
 				{
 					string dir = Path.Combine(Tmp, "n" + n);
 					Directory.CreateDirectory(dir);
-					new SYS_Backup(AppUtils.CgfConnectionString) { PK_IDRecord = 1 }.DELETE();
+					new SYS_Backup(AppUtils.CfgConnectionString) { PK_IDRecord = 1 }.DELETE();
 					Backup(dir, n);
 					Assert.False(new BackExec(Env.Server, "SAI_00002").Error);
 					Assert.Matches(names[n - 1], Path.GetFileName(Assert.Single(Directory.GetFiles(dir))));
@@ -190,10 +190,10 @@ namespace SyriFen.Tests
 		public void A_missing_settings_file_is_an_error_and_is_not_created()
 		{
 			File.Delete(AppUtils.DBConfig());
-			var s = new SYS_Settings(AppUtils.CgfConnectionString) { PK_IDRecord = 1 };
+			var s = new SYS_Settings(AppUtils.CfgConnectionString) { PK_IDRecord = 1 };
 			Assert.False(s.SELECT());
 			Assert.NotEqual("", s.ErrorDescription);
-			Assert.False(DataAccess.TestConnection(AppUtils.CgfConnectionString, DataAccess.AdoLibrary.OleDbLibrary, false, false));
+			Assert.False(DataAccess.TestConnection(AppUtils.CfgConnectionString, DataAccess.AdoLibrary.OleDbLibrary, false, false));
 			Assert.False(File.Exists(AppUtils.DBConfig()));
 		}
 	}
