@@ -155,10 +155,10 @@ namespace SyriFen.AppCode
         {
             SqlConnection Conn = null;
 
-            string ConnectionString = "Data Source=" + SQLServer.Text.ToString()
-                                    + ";User ID=" + SQLUser.Text.ToString()
-                                    + ";Password=" + SQLPassword.Text.ToString()
-                                    + ";Initial Catalog=" + SQLDatabase.Text.ToString() + ";";
+            string ConnectionString = "Data Source=" + SQLServer.Text
+                                    + ";User ID=" + SQLUser.Text
+                                    + ";Password=" + SQLPassword.Text
+                                    + ";Initial Catalog=" + SQLDatabase.Text + ";";
 
             try
             {
@@ -178,9 +178,9 @@ namespace SyriFen.AppCode
         {
             SqlConnection Conn = null;
 
-            string ConnectionString = "Data Source=" + SQLServer.Text.ToString()
-                                    + ";User ID=" + SQLUser.Text.ToString()
-                                    + ";Password=" + SQLPassword.Text.ToString()
+            string ConnectionString = "Data Source=" + SQLServer.Text
+                                    + ";User ID=" + SQLUser.Text
+                                    + ";Password=" + SQLPassword.Text
                                     + ";Initial Catalog=" + SQLDatabase + ";";
 
             try
@@ -199,12 +199,10 @@ namespace SyriFen.AppCode
 
         public static string BuildSqlConnectionString(string SQLServer, string SQLUser, string SQLPassword, string SQLDatabase)
         {
-            string ConnectionString = "Data Source=" + SQLServer
+            return "Data Source=" + SQLServer
                                     + ";User ID=" + SQLUser
                                     + ";Password=" + SQLPassword
                                     + ";Initial Catalog=" + SQLDatabase + ";";
-
-            return ConnectionString;
         }
         
         public static bool ExecuteNonQuery(string ConnectionString, string CommandText)
@@ -278,7 +276,7 @@ namespace SyriFen.AppCode
         {
             string strResult = string.Empty;
 
-            string Conn = DataAccess.BuildSqlConnectionString(sqlServer,sqlUser, sqlPassword, "master");
+            string cnnString = DataAccess.BuildSqlConnectionString(sqlServer,sqlUser, sqlPassword, "master");
 	        StringBuilder SQL = new StringBuilder();
 
 	        /* Cerco il default secondo il metodo di SQL2005 */
@@ -287,10 +285,10 @@ namespace SyriFen.AppCode
 	        SQL.AppendLine("exec master.dbo.xp_instance_regread N'HKEY_LOCAL_MACHINE', N'Software\\Microsoft\\MSSQLServer\\MSSQLServer', N'DefaultData', @SmoDefaultFile OUTPUT");
 	        SQL.AppendLine("SELECT ISNULL(@SmoDefaultFile,N'') AS [DefaultFile]");
 
-	        Zeta rs_a = new Zeta(Conn, SQL.ToString(), CommandType.Text);
-	        strResult = ValueConverter.nz(rs_a.ZeroValue(), string.Empty).ToString().Trim();
-            rs_a.Close();
-	        rs_a = null;
+	        Zeta oZeta = new Zeta(cnnString, SQL.ToString(), CommandType.Text);
+	        strResult = ValueConverter.nz(oZeta.ZeroValue(), string.Empty).ToString().Trim();
+            oZeta.Close();
+	        oZeta = null;
 
 	        /* Se questo mi fallisce, cerco il default secondo il metodo di SQL2000 */
 	        if (strResult.Length == 0)
@@ -298,15 +296,15 @@ namespace SyriFen.AppCode
 		        SQL.Length = 0;
 		        SQL.AppendLine("SELECT TOP 1 filename FROM master.dbo.sysfiles");
 
-		        rs_a = new Zeta(Conn, SQL.ToString(), CommandType.Text);
-                strResult = ValueConverter.nz(rs_a.ZeroValue(), string.Empty).ToString().Trim();
-                rs_a.Close();
-		        rs_a = null;
+		        oZeta = new Zeta(cnnString, SQL.ToString(), CommandType.Text);
+                strResult = ValueConverter.nz(oZeta.ZeroValue(), string.Empty).ToString().Trim();
+                oZeta.Close();
+		        oZeta = null;
 
 		        /* Estraggo la stringa cercando di togliere il MASTER.MDF / MASTER.LDF dal percorso dell'istanza. */
 		        string RegEx = @"^(.+?)\\master\.[a-z]df$";
-		        Match mt_a = Regex.Match(strResult, RegEx, RegexOptions.IgnoreCase);
-		        if (mt_a.Success)
+		        Match mt = Regex.Match(strResult, RegEx, RegexOptions.IgnoreCase);
+		        if (mt.Success)
 		        {
 			        strResult = strResult.Substring(0, strResult.Length - 10);
 		        }
@@ -342,22 +340,22 @@ namespace SyriFen.AppCode
 
             string strResult = string.Empty;
 
-            string Conn = DataAccess.BuildSqlConnectionString(sqlServer, sqlUser, sqlPassword, sqlDatabase);
+            string cnnString = DataAccess.BuildSqlConnectionString(sqlServer, sqlUser, sqlPassword, sqlDatabase);
             string strSQL = "SELECT TOP 1 SYS_Versione.Versione FROM SYS_Versione ORDER BY SYS_Versione.IDrec DESC;";
 
-            Zeta rs_a = new Zeta(Conn, strSQL, CommandType.Text);
-            SqlDataReader rsv_a = rs_a.ExecuteReader();
+            Zeta oZeta = new Zeta(cnnString, strSQL, CommandType.Text);
+            SqlDataReader Rsx = oZeta.ExecuteReader();
 
-            if (rsv_a != null)
+            if (Rsx != null)
             {
-                if (rsv_a.HasRows) { rsv_a.Read(); strResult = rsv_a[0].ToString(); }
+                if (Rsx.HasRows) { Rsx.Read(); strResult = Rsx[0].ToString(); }
 
-                rsv_a.Close();
-                rsv_a.Dispose();
+                Rsx.Close();
+                Rsx.Dispose();
             }
             
-            rs_a.Close();
-            rs_a = null;
+            oZeta.Close();
+            oZeta = null;
 
             if (strResult.Length == 0) strResult = "0.0.0";
             return strResult;

@@ -72,15 +72,13 @@ namespace SyriFen.AppCode
         {
             if (Cursor.Current == Cursors.WaitCursor) Cursor.Current = Cursors.Default;
             string myMessage = text.Replace("@", "\r");
-            DialogResult r = MessageBox.Show(myMessage, AppUtils.GetTitle(), MessageBoxButtons.OK, icon);
-            return r;
+            return MessageBox.Show(myMessage, AppUtils.GetTitle(), MessageBoxButtons.OK, icon);
         }
         public static DialogResult DoMsg(string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             if (Cursor.Current == Cursors.WaitCursor) Cursor.Current = Cursors.Default;
             string myMessage = text.Replace("@", "\r");
-            DialogResult r = MessageBox.Show(myMessage, AppUtils.GetTitle(), buttons, icon);
-            return r;
+            return MessageBox.Show(myMessage, AppUtils.GetTitle(), buttons, icon);
         }
         /// <summary>
         /// Presenta un messaggio di errore nella form
@@ -185,7 +183,7 @@ namespace SyriFen.AppCode
         public static string Path()
         {
             string strLocation = System.Reflection.Assembly.
-                GetExecutingAssembly().Location.ToString();
+                GetExecutingAssembly().Location;
             int IntLocation = strLocation.
                 IndexOf("SyriFen.exe",
                 StringComparison.CurrentCultureIgnoreCase);
@@ -227,8 +225,7 @@ namespace SyriFen.AppCode
         {
             get
             {
-                string strCnn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source='" + StrQuote(DBConfig()) + "';Jet OLEDB:Database Password=<DB_PASSWORD>;";
-                return strCnn;
+                return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source='" + StrQuote(DBConfig()) + "';Jet OLEDB:Database Password=<DB_PASSWORD>;";
             }
         }
 
@@ -236,8 +233,7 @@ namespace SyriFen.AppCode
         {
             get
             {
-                string strCnn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source='" + StrQuote(DBCatalog()) + "';Jet OLEDB:Database Password=<DB_PASSWORD>;";
-                return strCnn;
+                return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source='" + StrQuote(DBCatalog()) + "';Jet OLEDB:Database Password=<DB_PASSWORD>;";
             }
         }
 
@@ -403,11 +399,11 @@ namespace SyriFen.AppCode
         }
         #endregion
 
-        #region "Databse temporaneo"
+        #region "Database temporaneo"
 
         public static string DBRandomName()
         {
-            string RandomString = System.IO.Path.GetRandomFileName().ToString();
+            string RandomString = System.IO.Path.GetRandomFileName();
             RandomString = RandomString.Substring(0, RandomString.IndexOf('.'));
             return "Temp_" + RandomString;
         }

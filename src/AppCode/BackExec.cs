@@ -27,7 +27,7 @@ namespace SyriFen.AppCode
         int iProg                               = 0;
         string m_LastBackDir                    = string.Empty;
         string m_LastServer                     = string.Empty;
-        int m_SepLength                          = 0;
+        int m_SepLength                         = 0;
         SyriFen.AppData.SYS_Databases tbBAK     = null;
 
         public BackExec(bool Manual)
@@ -39,8 +39,8 @@ namespace SyriFen.AppCode
 
             int DBCount = 0;
 
-            ZetaOleDb Col = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0003DATA", CommandType.StoredProcedure);      
-            OleDbDataReader Rs = Col.ExecuteReader();
+            ZetaOleDb oZeta = new ZetaOleDb(AppUtils.CfgConnectionString, "sp_S0003DATA", CommandType.StoredProcedure);      
+            OleDbDataReader Rs = oZeta.ExecuteReader();
             
             if (Rs != null)
             {
@@ -57,7 +57,7 @@ namespace SyriFen.AppCode
                 Rs.Dispose();
             }
 
-            Col = null;
+            oZeta = null;
 
             if (DBCount == 0)
             {
@@ -87,8 +87,8 @@ namespace SyriFen.AppCode
             string sqlDatabase = frm.SqlDatabase.ToString();
 
             m_fShrink = frm.fShrink.Checked;
-            m_BackPath = frm.BackPath.Text.ToString();
-            m_CopyPath = frm.CopyPath.Text.ToString();
+            m_BackPath = frm.BackPath.Text;
+            m_CopyPath = frm.CopyPath.Text;
             m_fZIP = frm.fZIP.Checked;
             m_fDelAfter = frm.fDelAfter.Checked;
 
@@ -158,14 +158,14 @@ namespace SyriFen.AppCode
                         try
                         {
                             string strFrom = string.Empty;
-                            if (tbSET._SmtpDisplayName.ToString().Length != 0) strFrom = tbSET._SmtpDisplayName.ToString() + " <" + tbSET._SmtpFrom.ToString() + ">";
-                            else strFrom = tbSET._SmtpFrom.ToString();
+                            if (tbSET._SmtpDisplayName.Length != 0) strFrom = tbSET._SmtpDisplayName + " <" + tbSET._SmtpFrom + ">";
+                            else strFrom = tbSET._SmtpFrom;
 
-                            SmtpClient s = new SmtpClient(tbSET._SmtpServer.ToString());
+                            SmtpClient s = new SmtpClient(tbSET._SmtpServer);
 
                             msg.From = new MailAddress(strFrom);
 
-                            string[] Dest = tbSET._SmtpTo.ToString().Split(';');
+                            string[] Dest = tbSET._SmtpTo.Split(';');
                             for (int i = 0; i != Dest.Length; i++) msg.To.Add(Dest[i]);
 
                             msg.Subject = Subject;
@@ -173,11 +173,10 @@ namespace SyriFen.AppCode
 
                             if (tbSET._SmtpPort.ToString().Length != 0) s.Port = ValueConverter.Int(tbSET._SmtpPort.ToString());
 
-                            if (tbSET._SmtpAuthentication) s.Credentials = new NetworkCredential(tbSET._SmtpUser.ToString(), tbSET._SmtpPassword.ToString());
+                            if (tbSET._SmtpAuthentication) s.Credentials = new NetworkCredential(tbSET._SmtpUser, tbSET._SmtpPassword);
                             if (tbSET._SmtpSSL) s.EnableSsl = true;
 
-                            Attachment LogAttachment = new Attachment(AppUtils.FileLog());
-                            msg.Attachments.Add(LogAttachment);
+                            msg.Attachments.Add(new Attachment(AppUtils.FileLog()));
 
                             s.Send(msg);
                         }
@@ -226,9 +225,9 @@ namespace SyriFen.AppCode
             if (tb.SELECT())
             {
                 m_fShrink = tb._fShrink;
-                m_BackPath = tb._BackPath.ToString();
+                m_BackPath = tb._BackPath;
                 m_tNaming = tb._tNaming;
-                m_CopyPath = tb._CopyPath.ToString();
+                m_CopyPath = tb._CopyPath;
                 m_fZIP = tb._fZIP;
                 m_fDelAfter = tb._fDelAfter;
             }
@@ -254,12 +253,12 @@ namespace SyriFen.AppCode
                 return;
 	        }
 
-            string strServer    = tbBAK._SQLServer.ToString();
-            string strUser      = tbBAK._SQLUser.ToString();
-            string strPassw     = tbBAK._SQLPassw.ToString();
-            string strDBName    = tbBAK._SQLDBName.ToString();
-            string strIDAzienda = tbBAK._IDAzienda.ToString();
-            string strRagSoc    = tbBAK._RagSoc.ToString();
+            string strServer    = tbBAK._SQLServer;
+            string strUser      = tbBAK._SQLUser;
+            string strPassw     = tbBAK._SQLPassw;
+            string strDBName    = tbBAK._SQLDBName;
+            string strIDAzienda = tbBAK._IDAzienda;
+            string strRagSoc    = tbBAK._RagSoc;
             bool fAuto          = tbBAK._fAuto;
                 
 	        if (strServer.Length == 0 || strUser.Length == 0 || strDBName.Length == 0)

@@ -63,9 +63,7 @@ namespace SyriFen.AppCode
         // Calcola la DIFFERENZA fra due date
         public static long DateDiff(DateInterval interval, DateTime date1, DateTime date2)
         {
-            TimeSpan ts = date2 - date1;
-            TimeSpan span = ts;
-            span = ts;
+            TimeSpan span = date2 - date1;
 
             long diffValue = 0;
 
@@ -115,11 +113,7 @@ namespace SyriFen.AppCode
 
 	        DateTime Date = (DateTime)date;
 
-	        int Y = Date.Year;
-	        int M = Date.Month;
-	        int D = Date.Day;
-
-	        return new DateTime(Y, M, D);
+	        return new DateTime(Date.Year, Date.Month, Date.Day);
         }
 
 
@@ -217,12 +211,12 @@ namespace SyriFen.AppCode
         }
 
         // Converte in BOOLEAN o FALSE se il valore e' stringa vuota.
-        public static bool boolean(object defaultValue)
+        public static bool boolean(object value)
         {
-	        if (defaultValue == null) return false;
-	        if (defaultValue.ToString().Length == 0) return false;
+	        if (value == null) return false;
+	        if (value.ToString().Length == 0) return false;
 
-	        return bool.Parse(defaultValue.ToString().ToLower());
+	        return bool.Parse(value.ToString().ToLower());
         }
 
         // Converte un campo da bit a booleano

@@ -14,7 +14,6 @@ namespace SyriFen.AppCode
         {
             string strResult = string.Empty;
             string[] txt = Regex.Split(Text, " ", RegexOptions.IgnoreCase);
-            string strPriv = string.Empty;
 
             for (int iTxt = 0; iTxt != txt.Length; iTxt++)
             {
@@ -28,7 +27,6 @@ namespace SyriFen.AppCode
 
                 if (txt[iTxt] != strBlank) strResult += " " + txt[iTxt];
 
-                strPriv = txt[iTxt];
             }
 
             return strResult.Trim();            

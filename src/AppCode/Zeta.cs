@@ -19,8 +19,7 @@ namespace SyriFen.AppCode
         {
             if (connectionString.Length == 0)
             {
-                string stringa = "ATTENZIONE, a stringa di connessione è vuota !@@CommandText:@" + commandText;
-                AppUtils.DoMsgErr(stringa);
+                AppUtils.DoMsgErr("ATTENZIONE, a stringa di connessione è vuota !@@CommandText:@" + commandText);
             }
             else
             {
@@ -96,7 +95,7 @@ namespace SyriFen.AppCode
 
             try
             {
-                param.ParameterName = "@" + ParameterName.ToString().Trim();
+                param.ParameterName = "@" + ParameterName.Trim();
                 param.IsNullable = true;
                 param.SourceVersion = DataRowVersion.Original;
                 param.Value = value;
@@ -266,8 +265,7 @@ namespace SyriFen.AppCode
         {
             if (connectionString.Length == 0)
             {
-                string stringa = "ATTENZIONE, a stringa di connessione è vuota !@@CommandText:@" + commandText;
-                AppUtils.DoMsgErr(stringa);
+                AppUtils.DoMsgErr("ATTENZIONE, a stringa di connessione è vuota !@@CommandText:@" + commandText);
             }
             else
             {
@@ -329,7 +327,7 @@ namespace SyriFen.AppCode
 
             try
             {
-                param.ParameterName = "@" + ParameterName.ToString().Trim();
+                param.ParameterName = "@" + ParameterName.Trim();
                 param.IsNullable = true;
                 param.SourceVersion = DataRowVersion.Original;
                 param.Value = value;

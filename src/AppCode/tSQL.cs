@@ -122,7 +122,7 @@ namespace SyriFen.AppCode
 
             for (int i = 0; i < SQLBatch.Length; i++)
             {
-                string SQLCommand = SQLBatch[i].ToString().Trim();
+                string SQLCommand = SQLBatch[i].Trim();
                 if (SQLCommand.Length > 0)
                 {
                     ExecuteNonQuery(SQLCommand);
