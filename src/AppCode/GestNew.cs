@@ -83,7 +83,7 @@ namespace SyriFen.AppCode
         {
             SYS_Settings dbe = new SYS_Settings(AppUtils.CfgConnectionString);
             dbe.PK_IDRecord = 1;
-            return dbe.SELECT() ? dbe._ServerPath.ToString() : string.Empty;
+            return dbe.SELECT() ? dbe._ServerPath : string.Empty;
         }
 
         /// <summary>

@@ -12,7 +12,6 @@ namespace SyriFen.AppForm
 {
     public partial class aznExport : Form
     {
-        #region initial
         public aznExport()
         {
             InitializeComponent();
@@ -29,9 +28,9 @@ namespace SyriFen.AppForm
             if (sys_Defaults.SELECT())
             {
                 // Ho recuperato parametri di default
-                iAnno.Text = sys_Defaults._defiAnno.ToString();
-                eAnno.Text = sys_Defaults._defeAnno.ToString();
-                filePosition.Text = sys_Defaults._defOutPath.ToString();
+                iAnno.Text = sys_Defaults._defiAnno;
+                eAnno.Text = sys_Defaults._defeAnno;
+                filePosition.Text = sys_Defaults._defOutPath;
                 fAddDateTime.Checked = sys_Defaults._defAddDateTime;
             }
             else
@@ -44,9 +43,6 @@ namespace SyriFen.AppForm
             AppUtils.SetFormTitle(ref f, "Export anni contabili");
         }
 
-        #endregion
-
-        #region closers
         private void cmdUndo_Click(object sender, EventArgs e)
         {
             Close();
@@ -56,13 +52,10 @@ namespace SyriFen.AppForm
         {
             FolderBrowserDialog fbDlg = new FolderBrowserDialog();
             fbDlg.Description = "Selezionare il percorso di salvataggio del file di esportazione:";
-            if (fbDlg.ShowDialog() == DialogResult.OK) filePosition.Text = fbDlg.SelectedPath.ToString();
+            if (fbDlg.ShowDialog() == DialogResult.OK) filePosition.Text = fbDlg.SelectedPath;
             fbDlg = null;
         }
-        #endregion
         
-        #region body
-
         private void cmdOK_Click(object sender, EventArgs e)
         {
             // Controllo obbligatori
@@ -72,16 +65,16 @@ namespace SyriFen.AppForm
             if (AppUtils.ZeroLength(filePosition, "Posizione di salvataggio obbligatoria !")) return;
 
             // Controllo percorso valido
-            if (!Directory.Exists(filePosition.Text.ToString()))
+            if (!Directory.Exists(filePosition.Text))
             {
                 AppUtils.DoMsg("ATTENZIONE, posizione di salvataggio errata !", MessageBoxIcon.Warning);
                 return;
             }
 
             // Controllo ordine periodo
-            if (string.Compare(iAnno.Text.ToString(), eAnno.Text.ToString(), true)>0)
+            if (string.Compare(iAnno.Text, eAnno.Text, true)>0)
             {
-                string strSwap = iAnno.Text.ToString();
+                string strSwap = iAnno.Text;
                 iAnno.Text = eAnno.Text;
                 eAnno.Text = strSwap;
             }
@@ -90,9 +83,9 @@ namespace SyriFen.AppForm
             SyriFen.AppData.SYS_Defaults sys_Defaults = new AppData.SYS_Defaults(AppUtils.CfgConnectionString);
             sys_Defaults.PK_IDRecord = 1;
             if (!sys_Defaults.SELECT()) sys_Defaults.INSERT();
-            sys_Defaults._defiAnno = iAnno.Text.ToString();
-            sys_Defaults._defeAnno = eAnno.Text.ToString();
-            sys_Defaults._defOutPath = filePosition.Text.ToString();
+            sys_Defaults._defiAnno = iAnno.Text;
+            sys_Defaults._defeAnno = eAnno.Text;
+            sys_Defaults._defOutPath = filePosition.Text;
             sys_Defaults._defAddDateTime = fAddDateTime.Checked;
             sys_Defaults.UPDATE();
             
@@ -202,7 +195,7 @@ namespace SyriFen.AppForm
 
             // Determino la posizione di default per i file
             string strBakPath = DataAccess.GetDefaultBackupFolder(strSQLServer, strSQLUser, strSQLPassw);
-            if (strBakPath.ToString().Length == 0) strBakPath = "C:\\";
+            if (strBakPath.Length == 0) strBakPath = "C:\\";
 
             // Determino i files nome e completo
             string strBakName = "TempBackup.BAK";
@@ -229,7 +222,7 @@ namespace SyriFen.AppForm
             //
             // Effettuo il ripristino dei dati nel database temporaneo
             //
-            List<MapBackupFiles> LogPath = new List<MapBackupFiles>();
+            List<MapBackupFiles> BackFiles = new List<MapBackupFiles>();
             PerformSteps();
             sSql = "RESTORE FILELISTONLY FROM DISK = '" + strBakFull + "'";
             Zeta zLst = new Zeta(strConstr, sSql, CommandType.Text) ;
@@ -238,7 +231,7 @@ namespace SyriFen.AppForm
                 System.Data.SqlClient.SqlDataReader zRs = zLst.Rows;
                 while (zRs.Read()) // Tutti i record
                 {
-                    LogPath.Add(new MapBackupFiles(zRs["LogicalName"].ToString().Trim(), zRs["PhysicalName"].ToString().Trim(), zRs["Type"].ToString().Trim()));
+                    BackFiles.Add(new MapBackupFiles(zRs["LogicalName"].ToString().Trim(), zRs["PhysicalName"].ToString().Trim(), zRs["Type"].ToString().Trim()));
                 }
                 zRs.Close();
                 zRs.Dispose() ;
@@ -246,7 +239,7 @@ namespace SyriFen.AppForm
             zLst.Close();
             zLst = null;
 
-            if (LogPath.Count == 0)
+            if (BackFiles.Count == 0)
             {
                 AppUtils.DoMsg("ATTENZIONE, impossibile leggere le infomazioni dal file '" + strBakName + "' !", MessageBoxIcon.Error);
                 SetStatus(false, 0);
@@ -263,21 +256,21 @@ namespace SyriFen.AppForm
             sb.AppendLine("RESTORE DATABASE " + strTemp);
             sb.AppendLine("   FROM DISK = '" + strBakFull + "'");
             int iFile = 0, nData = 0, nLog = 0;
-            while (iFile != LogPath.Count)
+            while (iFile != BackFiles.Count)
             {
                 string strMove = "";
                 if (iFile == 0)
-                    strMove = "   WITH MOVE '" + LogPath[iFile].LogicalName.ToString() + "' TO '" ;
+                    strMove = "   WITH MOVE '" + BackFiles[iFile].LogicalName + "' TO '" ;
                 else
-                    strMove = "   MOVE '" + LogPath[iFile].LogicalName.ToString() + "' TO '";                
+                    strMove = "   MOVE '" + BackFiles[iFile].LogicalName + "' TO '";                
                 
-                string strFileDir = LogPath[iFile].PhysicalName.Substring(0, LogPath[iFile].PhysicalName.LastIndexOf("\\"));                
-                if (string.Compare(LogPath[iFile].FileType, "D", true) == 0)
+                string strFileDir = BackFiles[iFile].PhysicalName.Substring(0, BackFiles[iFile].PhysicalName.LastIndexOf("\\"));                
+                if (string.Compare(BackFiles[iFile].FileType, "D", true) == 0)
                     strMove = strMove + System.IO.Path.Combine(strFileDir, strTemp + "_Data" + (nData++ == 0 ? "" : nData.ToString()) + ".mdf") + "'";
                 else
                     strMove = strMove + System.IO.Path.Combine(strFileDir, strTemp + "_Log" + (nLog++ == 0 ? "" : nLog.ToString()) + ".ldf") + "'";
 
-                if (iFile < LogPath.Count - 1) strMove += ",";
+                if (iFile < BackFiles.Count - 1) strMove += ",";
 
                 sb.AppendLine(strMove);
                 iFile++;
@@ -299,15 +292,15 @@ namespace SyriFen.AppForm
             //
             strConstr = DataAccess.BuildSqlConnectionString(strSQLServer, strSQLUser, strSQLPassw, strTemp);
             sSql = "SELECT Name FROM sysobjects WHERE ((xtype='u') And (name <>'dtproperties')) ORDER BY Name";
-            Zeta zTss = new Zeta(strConstr, sSql, CommandType.Text);
-            if (zTss.HasRows)
+            Zeta zTables = new Zeta(strConstr, sSql, CommandType.Text);
+            if (zTables.HasRows)
             {
                 SyriFen.AppData.CAT_TableList catTL = new AppData.CAT_TableList(AppUtils.CatConnectionString);
                 //
-                System.Data.SqlClient.SqlDataReader RTfs = zTss.Rows;
-                while (RTfs.Read())
+                System.Data.SqlClient.SqlDataReader rsTables = zTables.Rows;
+                while (rsTables.Read())
                 {
-                    string strTableName = RTfs["Name"].ToString();
+                    string strTableName = rsTables["Name"].ToString();
                     string strArgF = ValueConverter.Int(iAnno.Text).ToString();
                     string strArgT = ValueConverter.Int(eAnno.Text).ToString();
 
@@ -315,7 +308,7 @@ namespace SyriFen.AppForm
                     if(catTL.SELECT())
                     {
                         // La tabella richiede l'estrazione di uno specifico periodo di dati 
-                        sSql = catTL._szQuery.ToString();
+                        sSql = catTL._szQuery;
 
                         if (sSql.Length != 0)
                         {
@@ -349,11 +342,11 @@ namespace SyriFen.AppForm
                     }
                     PerformSteps();
                 }
-                RTfs.Close();
-                RTfs.Dispose();
+                rsTables.Close();
+                rsTables.Dispose();
             }
-            zTss.Close();
-            zTss = null;                       
+            zTables.Close();
+            zTables = null;                       
             
             //
             // Aggiunge dati di import
@@ -375,14 +368,14 @@ namespace SyriFen.AppForm
             // Effettuo il backup compresso del database ripulito
             //
             string vTAG = strIDAzienda + "|" + SQLDBVer;
-            string vBaseName = "      " + strTemp + ", 0, TRUNCATEONLY" ;
+            string vShrink = "      " + strTemp + ", 0, TRUNCATEONLY" ;
             string vZipPathName = string.Empty;
-            string vBakPathName = Path.Combine(filePosition.Text.ToString(), strIDAzienda);
-            string vRealPrint = string.Empty;
+            string vBakPathName = Path.Combine(filePosition.Text, strIDAzienda);
+            string vOutPathName = string.Empty;
             if (fAddDateTime.Checked) vBakPathName += DateTime.Now.ToString("_yyyy_MM_dd_HHmmss").ToUpper();
             vZipPathName = vBakPathName + ".ZIP";
             vBakPathName += ".BAK";
-            vRealPrint = vZipPathName;
+            vOutPathName = vZipPathName;
 
             sb = new StringBuilder();
             sb.AppendLine("USE MASTER");
@@ -391,7 +384,7 @@ namespace SyriFen.AppForm
             sb.AppendLine("GO");
             sb.AppendLine("DBCC SHRINKDATABASE");
             sb.AppendLine("    ( ");
-            sb.AppendLine(vBaseName );
+            sb.AppendLine(vShrink );
             sb.AppendLine("    )");
             sb.AppendLine("GO");            
             sb.AppendLine("BACKUP DATABASE " + strTemp);
@@ -450,7 +443,7 @@ namespace SyriFen.AppForm
             catch (ZipException exz)
             {
                 AppUtils.DoMsg(exz.Message, MessageBoxIcon.Warning);
-                vRealPrint = vBakPathName;
+                vOutPathName = vBakPathName;
                 fRecovery = false;
             }
 
@@ -479,7 +472,7 @@ namespace SyriFen.AppForm
 
             // Disabilito interfaccia di output
             SetStatus(false, 0);
-            AppUtils.DoMsg("E' stato generato il file '" + vRealPrint + "' !", MessageBoxIcon.Information);
+            AppUtils.DoMsg("E' stato generato il file '" + vOutPathName + "' !", MessageBoxIcon.Information);
             Close();            
         }
 
@@ -560,7 +553,6 @@ namespace SyriFen.AppForm
                 for (int i = pBar.Value; i <= pBar.Maximum; i++)
                     pBar.PerformStep();
         }
-        #endregion        
 
     }
 }

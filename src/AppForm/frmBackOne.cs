@@ -30,9 +30,9 @@ namespace SyriFen.AppForm
 			if (tb.SELECT())
 			{
 				fShrink.Checked = tb._fShrink;
-				BackPath.Text = tb._BackPath.ToString();
+				BackPath.Text = tb._BackPath;
 				tNaming = tb._tNaming;
-				CopyPath.Text = tb._CopyPath.ToString();
+				CopyPath.Text = tb._CopyPath;
 				fZIP.Checked = tb._fZIP;
 				fDelAfter.Checked = tb._fDelAfter;
 			}

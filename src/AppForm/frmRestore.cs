@@ -116,7 +116,7 @@ namespace SyriFen.AppForm
 
 			definfo.PK_IDRecord = 1;
 			if (definfo.SELECT())
-				fileName.Text = definfo._defInPath.ToString();
+				fileName.Text = definfo._defInPath;
 
 			definfo = null;
 
@@ -150,7 +150,7 @@ namespace SyriFen.AppForm
 			if (setupinfo.SELECT())
 			{
 				m_version = Convert.ToInt16(setupinfo._IDVersion);
-				m_serverPath = setupinfo._ServerPath.ToString();
+				m_serverPath = setupinfo._ServerPath;
 			}
 
 			System.Windows.Forms.Form thisForm = this;
@@ -210,9 +210,9 @@ namespace SyriFen.AppForm
 					return false;
 				}
 
-				if (!File.Exists(fileName.Text.ToString()))
+				if (!File.Exists(fileName.Text))
 				{
-					AppUtils.DoMsg("Impossibile trovare il file '" + fileName.Text.ToString() + "' !", MessageBoxIcon.Warning);
+					AppUtils.DoMsg("Impossibile trovare il file '" + fileName.Text + "' !", MessageBoxIcon.Warning);
 					fileName.Focus();
 					return false;
 				}
@@ -237,12 +237,10 @@ namespace SyriFen.AppForm
 
 		private string BaseConnectionString(string SQLDatabase)
 		{
-			string rString = "Data Source=" + cboServer.Text.ToString() + ";" +
-				"User ID=" + txtUser.Text.ToString() + ";" +
-				"Password=" + txtPassword.Text.ToString() + ";" +
+			return "Data Source=" + cboServer.Text + ";" +
+				"User ID=" + txtUser.Text + ";" +
+				"Password=" + txtPassword.Text + ";" +
 				"Initial Catalog=" + SQLDatabase + ";";
-
-			return rString;
 		}
 
 		private bool TestConnection(bool Verbose)
@@ -259,7 +257,7 @@ namespace SyriFen.AppForm
 				Cnn.Open();
 			}
 			catch (SqlException SqlExc) {
-				AppUtils.DoMsg(SqlExc.Message.ToString(), MessageBoxIcon.Error);
+				AppUtils.DoMsg(SqlExc.Message, MessageBoxIcon.Error);
 				fConnected = false;
 			}
 
@@ -327,11 +325,10 @@ namespace SyriFen.AppForm
 		{
 			Cursor.Current = Cursors.WaitCursor;
 
-			string sBakFile = fileName.Text.ToString();
+			string sBakFile = fileName.Text;
 			string sBakPath = Path.GetDirectoryName(sBakFile);
 
-			string sExt = Path.GetExtension(sBakFile);
-			if (string.Compare(sExt, ".zip", true) == 0)
+			if (string.Compare(Path.GetExtension(sBakFile), ".zip", true) == 0)
 			{
 				try {
 					using (ZipFile zip = ZipFile.Read(sBakFile)) {
@@ -438,7 +435,7 @@ namespace SyriFen.AppForm
 					lbVersion.Visible = false;
 				}
 
-				txtRagSociale.Text = sDescription.ToString();
+				txtRagSociale.Text = sDescription;
 			} else {
 				txtIDAzienda.Text = string.Empty;
 				txtRagSociale.Text = string.Empty;
@@ -462,7 +459,7 @@ namespace SyriFen.AppForm
 			if (AppUtils.ZeroLength(txtRagSociale, "Ragione Sociale obbligatoria !"))
 				return false;
 
-			string sIDAzienda = txtIDAzienda.Text.ToString().Trim();
+			string sIDAzienda = txtIDAzienda.Text.Trim();
 			
 			string sBaseZone = string.Empty;
 			string sNumber = string.Empty;
@@ -488,7 +485,7 @@ namespace SyriFen.AppForm
 				if (AppUtils.DoMsg("ATTENZIONE, il codice aziendale non è conforme alle convenzioni addottate.@@CONTINUARE ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 					return false;
 
-			string sDatabase = txtDatabase.Text.ToString();
+			string sDatabase = txtDatabase.Text;
 
 			if (fConventionNaming) {
 				if (string.Compare(sBaseZone, "AA", true) == 0)
@@ -501,9 +498,7 @@ namespace SyriFen.AppForm
 
 			if (m_version == 3)
 			{
-				GestNew oGestione = new GestNew();
-				string cnnString = oGestione.ServerConnectionString().ToString();
-				oGestione = null;
+				string cnnString = new GestNew().ServerConnectionString();
 
 				if (cnnString.Length != 0)
 				{
@@ -524,9 +519,7 @@ namespace SyriFen.AppForm
 			}
 			else if (m_version == 2)
 			{
-				GestOld oGestione = new GestOld();
-				string cnnString = oGestione.ServerConnectionString;
-				oGestione = null;
+				string cnnString = new GestOld().ServerConnectionString;
 
 				if (cnnString.Length != 0)
 				{
@@ -558,11 +551,11 @@ namespace SyriFen.AppForm
 
 			string cnnString = BaseConnectionString("master");
 
-			string sServer = cboServer.Text.ToString();
-			string sUser = txtUser.Text.ToString();
-			string sPassword = txtPassword.Text.ToString();
+			string sServer = cboServer.Text;
+			string sUser = txtUser.Text;
+			string sPassword = txtPassword.Text;
 
-			string sDatabase = txtDatabase.Text.ToString();
+			string sDatabase = txtDatabase.Text;
 
 			string Message = string.Empty;
 		
@@ -605,21 +598,21 @@ namespace SyriFen.AppForm
 
 			for (int i = 0; i != BackFiles.Count; i++)
 			{
-				string sString = string.Empty;
+				string sMove = string.Empty;
 				if (i == 0)
-					sString = "   WITH MOVE '" + SqlText(BackFiles[i].LogicalName.ToString()) + "' TO '";
+					sMove = "   WITH MOVE '" + SqlText(BackFiles[i].LogicalName) + "' TO '";
 				else
-					sString = "   MOVE '" + SqlText(BackFiles[i].LogicalName.ToString()) + "' TO '";
+					sMove = "   MOVE '" + SqlText(BackFiles[i].LogicalName) + "' TO '";
 
 				if (string.Compare(BackFiles[i].FileType, "D", true) == 0)
-					sString = sString + SqlText(Path.Combine(sDataFolder, sDatabase + "_Data" + (nData++ == 0 ? "" : nData.ToString()) + ".mdf")) + "'";
+					sMove = sMove + SqlText(Path.Combine(sDataFolder, sDatabase + "_Data" + (nData++ == 0 ? "" : nData.ToString()) + ".mdf")) + "'";
 				else
-					sString = sString + SqlText(Path.Combine(sDataFolder, sDatabase + "_Log" + (nLog++ == 0 ? "" : nLog.ToString()) + ".ldf")) + "'";
+					sMove = sMove + SqlText(Path.Combine(sDataFolder, sDatabase + "_Log" + (nLog++ == 0 ? "" : nLog.ToString()) + ".ldf")) + "'";
 
 				if (i < BackFiles.Count - 1)
-					sString += ",";
+					sMove += ",";
 
-				sSQL.AppendLine(sString);
+				sSQL.AppendLine(sMove);
 			}
 
 			sSQL.AppendLine("GO");
@@ -651,7 +644,7 @@ namespace SyriFen.AppForm
 
 				setupinfo.PK_IDRecord = 1;
 				if (setupinfo.SELECT())
-					sSetupSQL = setupinfo._UpdateScript.ToString();
+					sSetupSQL = setupinfo._UpdateScript;
 				setupinfo = null;
 				
 				if (sSetupSQL.Length != 0)
@@ -688,9 +681,7 @@ namespace SyriFen.AppForm
 					}
 					else
 					{
-						GestNew oGestione = new GestNew(m_serverPath);
-						oGestione.Read();
-						oGestione = null;
+						new GestNew(m_serverPath).Read();
 
 					}
 				}
@@ -705,8 +696,8 @@ namespace SyriFen.AppForm
 			if (fWarning)
 			{
 				if (chkAppendAzn.Checked)
-					WarningMessage = "Codice: " + txtIDAzienda.Text.ToString().ToUpper() + 
-						"\rAzienda: " + txtRagSociale.Text.ToString().ToUpper() + 
+					WarningMessage = "Codice: " + txtIDAzienda.Text.ToUpper() + 
+						"\rAzienda: " + txtRagSociale.Text.ToUpper() + 
 						"\r\rATTENZIONE, si sono verificati errori durante l'esecuzione dello script di aggiornamento del database !";
 				else
 					WarningMessage = "ATTENZIONE, si sono verificati errori durante l'esecuzione dello script di aggiornamento del database !";
@@ -716,8 +707,8 @@ namespace SyriFen.AppForm
 			else
 			{
 				if (chkAppendAzn.Checked)
-					WarningMessage = "Codice: " + txtIDAzienda.Text.ToString().ToUpper() +
-						"\rAzienda: " + txtRagSociale.Text.ToString().ToUpper() +
+					WarningMessage = "Codice: " + txtIDAzienda.Text.ToUpper() +
+						"\rAzienda: " + txtRagSociale.Text.ToUpper() +
 						"\r\rDatabase ripristinato con successo !";
 				else
 					WarningMessage = "Database ripristinato con successo !";
@@ -740,11 +731,11 @@ namespace SyriFen.AppForm
 			{
 				SqlDataReader Rsx = oZeta.Rows;
 				Rsx.Read();
-				string sView = Rsx["fExist"].ToString();
+				string sExists = Rsx["fExist"].ToString();
 				Rsx.Close();
 				Rsx.Dispose();
 
-				if (sView == "1")
+				if (sExists == "1")
 				{
 					sScript = "SELECT TBL_AnagAzienda.IDAzienda, TBL_AnagAzienda.RagioneSoc FROM TBL_AnagAzienda";
 
@@ -773,17 +764,15 @@ namespace SyriFen.AppForm
 		{
 			m_errors = string.Empty;
 
-			string sServer = cboServer.Text.ToString();
-			string sUser = txtUser.Text.ToString();
-			string sPassword = txtPassword.Text.ToString();
+			string sServer = cboServer.Text;
+			string sUser = txtUser.Text;
+			string sPassword = txtPassword.Text;
 
-			string sDatabase = txtDatabase.Text.ToString();
-			string sIDAzienda = txtIDAzienda.Text.ToString();
-			string sRagSociale = txtRagSociale.Text.ToString();
+			string sDatabase = txtDatabase.Text;
+			string sIDAzienda = txtIDAzienda.Text;
+			string sRagSociale = txtRagSociale.Text;
 
-			GestNew oGestione = new GestNew();
-			string cnnString = oGestione.ServerConnectionString().ToString();
-			oGestione = null;
+			string cnnString = new GestNew().ServerConnectionString();
 
 			// ................ GET IDConnect ....
 
@@ -1023,7 +1012,7 @@ namespace SyriFen.AppForm
 				}
 			}
 
-			if (fileName.Text.ToString().Length != 0)
+			if (fileName.Text.Length != 0)
 			{
 				AppData.SYS_Defaults definfo = new AppData.SYS_Defaults(AppUtils.CfgConnectionString);
 				definfo.PK_IDRecord = 1;
@@ -1031,7 +1020,7 @@ namespace SyriFen.AppForm
 				if (!definfo.SELECT())
 					definfo.INSERT();
 
-				definfo._defInPath = fileName.Text.ToString();
+				definfo._defInPath = fileName.Text;
 				definfo.UPDATE();
 				definfo = null;
 			}

@@ -28,20 +28,20 @@ namespace SyriFen.AppForm
 				dbe.SELECT();
 			}
 
-			ServerPath.Text = dbe._ServerPath.ToString();
-			CreateScript.Text = dbe._CreateScript.ToString();
-			UpdateScript.Text = dbe._UpdateScript.ToString();
+			ServerPath.Text = dbe._ServerPath;
+			CreateScript.Text = dbe._CreateScript;
+			UpdateScript.Text = dbe._UpdateScript;
 			fOnLoadUpd.Checked = dbe._fOnLoadUpd;
 			SmtpSendLog.Checked = dbe._SmtpSendLog;
-			SmtpServer.Text = dbe._SmtpServer.ToString();
+			SmtpServer.Text = dbe._SmtpServer;
 			SmtpPort.Text = ValueConverter.ToString(dbe._SmtpPort);
 			SmtpSSL.Checked = dbe._SmtpSSL;
 			SmtpAuthentication.Checked = dbe._SmtpAuthentication;
-			SmtpUser.Text = dbe._SmtpUser.ToString();
-			SmtpPassword.Text = dbe._SmtpPassword.ToString();
-			SmtpFrom.Text = dbe._SmtpFrom.ToString();
-			SmtpDisplayName.Text = dbe._SmtpDisplayName.ToString();
-			SmtpTo.Text = dbe._SmtpTo.ToString();
+			SmtpUser.Text = dbe._SmtpUser;
+			SmtpPassword.Text = dbe._SmtpPassword;
+			SmtpFrom.Text = dbe._SmtpFrom;
+			SmtpDisplayName.Text = dbe._SmtpDisplayName;
+			SmtpTo.Text = dbe._SmtpTo;
 
 			 
 			dbe = null;
@@ -62,7 +62,7 @@ namespace SyriFen.AppForm
 				SmtpFrom.Focus();
 				return false;
 			}
-			else if (! RegexUtilities.IsValidEmail(SmtpFrom.Text.ToString())) {
+			else if (! RegexUtilities.IsValidEmail(SmtpFrom.Text)) {
 				AppUtils.DoMsg("ATTENZIONE, indirizzo e-mail del mittente non valido !", MessageBoxIcon.Warning);
 				SmtpFrom.Focus();
 				return false;
@@ -78,11 +78,11 @@ namespace SyriFen.AppForm
 				return false;
 			}
 			else {
-				string[] arrayDest = SmtpTo.Text.ToString().Split(';');
-				for (int z1 = 0; z1 < arrayDest.Length; z1++)
+				string[] arrayDest = SmtpTo.Text.Split(';');
+				for (int i = 0; i < arrayDest.Length; i++)
 				{
 					//la stringa viene tokenizzata in base al punto e virgola ...
-					if (!RegexUtilities.IsValidEmail(arrayDest[z1]))
+					if (!RegexUtilities.IsValidEmail(arrayDest[i]))
 					{
 						AppUtils.DoMsg("ATTENZIONE, indirizzo e-mail del destinatario non valido !", MessageBoxIcon.Warning);
 						SmtpTo.Focus();
@@ -112,7 +112,7 @@ namespace SyriFen.AppForm
 		{
 			FolderBrowserDialog browserDlg = new FolderBrowserDialog();
 			browserDlg.Description = "Selezionare il percorso server di Diogene:";
-			if (browserDlg.ShowDialog() == DialogResult.OK) ServerPath.Text = browserDlg.SelectedPath.ToString();
+			if (browserDlg.ShowDialog() == DialogResult.OK) ServerPath.Text = browserDlg.SelectedPath;
 			browserDlg = null;
 		}
 
@@ -173,37 +173,33 @@ namespace SyriFen.AppForm
                 //Scopre la versione del database
                 //
 
-                int z1 = 0;
+                int iVersion = 0;
                 bool fRead = false;
 
-                if (File.Exists(AppUtils.PathCombine(ServerPath.Text, AppUtils.DBVersion2))) z1 = 2;
-                else if (File.Exists(AppUtils.PathCombine(ServerPath.Text, AppUtils.DBVersion3))) z1 = 3;
+                if (File.Exists(AppUtils.PathCombine(ServerPath.Text, AppUtils.DBVersion2))) iVersion = 2;
+                else if (File.Exists(AppUtils.PathCombine(ServerPath.Text, AppUtils.DBVersion3))) iVersion = 3;
 
-                if (z1 == 0) 
+                if (iVersion == 0) 
 				{
 					AppUtils.DoMsg("ATTENZIONE, percorso procedura server Diogene non valido !", MessageBoxIcon.Error);
 					return;
 				}
 				else
                 {
-					if (z1 == 2)
+					if (iVersion == 2)
 					{
-						var doRead = new GestOld(ServerPath.Text.ToString());
-						fRead = doRead.Read();
-						doRead = null;
+						fRead = new GestOld(ServerPath.Text).Read();
 					}
-					else if (z1 == 3) 
+					else if (iVersion == 3) 
 						{
-							var doRead = new GestNew(ServerPath.Text.ToString());
-							fRead = doRead.Read();
-							doRead = null;
+							fRead = new GestNew(ServerPath.Text).Read();
 						}
 
 					if (!fRead) return;
 				}
 
 				object objSmtpPort = null;
-				if (SmtpPort.Text.Length != 0) objSmtpPort = SmtpPort.Text.ToString();
+				if (SmtpPort.Text.Length != 0) objSmtpPort = SmtpPort.Text;
 
 				SYS_Settings dbe = new SYS_Settings(AppUtils.CfgConnectionString);
 				dbe.PK_IDRecord = 1;
@@ -212,17 +208,17 @@ namespace SyriFen.AppForm
 				dbe._CreateScript = CreateScript.Text;
 				dbe._UpdateScript = UpdateScript.Text;
 				dbe._fOnLoadUpd = fOnLoadUpd.Checked;
-				dbe._IDVersion = z1;
+				dbe._IDVersion = iVersion;
 				dbe._SmtpSendLog = SmtpSendLog.Checked;
-				dbe._SmtpServer = SmtpServer.Text.ToString();
+				dbe._SmtpServer = SmtpServer.Text;
 				dbe._SmtpPort = objSmtpPort;
 				dbe._SmtpSSL = SmtpSSL.Checked;
 				dbe._SmtpAuthentication = SmtpAuthentication.Checked;
-				dbe._SmtpUser = SmtpUser.Text.ToString();
-				dbe._SmtpPassword = SmtpPassword.Text.ToString();
-				dbe._SmtpFrom = SmtpFrom.Text.ToString();
-				dbe._SmtpDisplayName = SmtpDisplayName.Text.ToString();
-				dbe._SmtpTo = SmtpTo.Text.ToString();
+				dbe._SmtpUser = SmtpUser.Text;
+				dbe._SmtpPassword = SmtpPassword.Text;
+				dbe._SmtpFrom = SmtpFrom.Text;
+				dbe._SmtpDisplayName = SmtpDisplayName.Text;
+				dbe._SmtpTo = SmtpTo.Text;
 				dbe.UPDATE();
 				dbe = null;
 
@@ -285,22 +281,22 @@ namespace SyriFen.AppForm
 			try
 			{
 
-				string fromDisplayName = string.Empty;
+				string fromAddress = string.Empty;
 				if (SmtpDisplayName.Text.Length != 0)
-					fromDisplayName = SmtpDisplayName.Text + " <" + SmtpFrom.Text.ToString() + ">";
+					fromAddress = SmtpDisplayName.Text + " <" + SmtpFrom.Text + ">";
 				else
-					fromDisplayName = SmtpFrom.Text.ToString();
+					fromAddress = SmtpFrom.Text;
 
 
-				SmtpClient SmtpMail = new SmtpClient(SmtpServer.Text.ToString());
+				SmtpClient SmtpMail = new SmtpClient(SmtpServer.Text);
 
 
-				SmtpMessage.From = new MailAddress(fromDisplayName);
+				SmtpMessage.From = new MailAddress(fromAddress);
 
-				string[] arrayDest = SmtpTo.Text.ToString().Split(';');
-				for (int z1 = 0; z1 < arrayDest.Length; z1++)
+				string[] arrayDest = SmtpTo.Text.Split(';');
+				for (int i = 0; i < arrayDest.Length; i++)
 					//la stringa viene tokenizzata in base al punto e virgola ...
-					SmtpMessage.To.Add(arrayDest[z1]);
+					SmtpMessage.To.Add(arrayDest[i]);
 
 
 				SmtpMessage.Subject = "Messaggio di prova";
@@ -309,11 +305,11 @@ namespace SyriFen.AppForm
 				SmtpMessage.Body = "Questo è un messaggio di prova da " + AppUtils.GetTitle();
 
 
-				if (SmtpPort.Text.Length != 0) SmtpMail.Port = ValueConverter.Int(SmtpPort.Text.ToString());
+				if (SmtpPort.Text.Length != 0) SmtpMail.Port = ValueConverter.Int(SmtpPort.Text);
 
 
 				if (SmtpAuthentication.Checked) 
-					SmtpMail.Credentials = new System.Net.NetworkCredential(SmtpUser.Text.ToString(), SmtpPassword.Text.ToString());
+					SmtpMail.Credentials = new System.Net.NetworkCredential(SmtpUser.Text, SmtpPassword.Text);
 
 
 				if (SmtpSSL.Checked) SmtpMail.EnableSsl = true;
