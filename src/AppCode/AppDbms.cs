@@ -104,6 +104,7 @@ namespace SyriFen.AppCode
             else if (AdoLib == AdoLibrary.OleDbLibrary)
             {
                 // MS-ACCESS DATABASE
+                m_error = string.Empty;
                 OleDbConnection Conn = null;
 
                 try
@@ -111,7 +112,7 @@ namespace SyriFen.AppCode
                     Conn = new OleDbConnection(ConnectionString);
                     Conn.Open();
                 }
-                catch (OleDbException ex)
+                catch (Exception ex)
                 {
                     fSuccess = false;
                     if (Verbose) AppUtils.DoMsgErr(ex.Message);else m_error = ex.Message;
@@ -227,7 +228,7 @@ namespace SyriFen.AppCode
                 return false;
             }
             
-            string[] Commands = Regex.Split(CommandText, "\\nGO", RegexOptions.IgnoreCase);
+            string[] Commands = Regex.Split(CommandText, "\\nGO\\b", RegexOptions.IgnoreCase);
 
             if (Commands.Length == 0)
             {
@@ -311,7 +312,7 @@ namespace SyriFen.AppCode
 	        }
 
             // Fisso uno slash finale se non c'e'
-            if (strResult.Substring(strResult.Length-1, 1) != "\\") strResult += "\\";
+            if (strResult.Length != 0 && strResult.Substring(strResult.Length-1, 1) != "\\") strResult += "\\";
 	        return strResult.ToUpper();
         }
         
@@ -319,7 +320,7 @@ namespace SyriFen.AppCode
         {
 	        string strResult = GetDefaultDataFolder(sqlServer, sqlUser, sqlPassword);
 
-	        if (strResult.Substring(strResult.Length - 6, 6).ToLower() == "\\data\\")
+	        if (strResult.ToLower().EndsWith("\\data\\"))
 		        strResult = strResult.Substring(0, strResult.Length - 5) + "backup\\";
 	        else
 		        strResult = string.Empty;

@@ -154,6 +154,7 @@ namespace SyriFen.AppCode
                         if (m_Error) strBody += "\n\nATTENZIONE SI SONO VERIFICATI ERRORI !";
 
                         MailMessage msg = new MailMessage();
+                        SmtpClient s = null;
 
                         try
                         {
@@ -161,7 +162,7 @@ namespace SyriFen.AppCode
                             if (tbSET._SmtpDisplayName.Length != 0) strFrom = tbSET._SmtpDisplayName + " <" + tbSET._SmtpFrom + ">";
                             else strFrom = tbSET._SmtpFrom;
 
-                            SmtpClient s = new SmtpClient(tbSET._SmtpServer);
+                            s = new SmtpClient(tbSET._SmtpServer);
 
                             msg.From = new MailAddress(strFrom);
 
@@ -199,6 +200,7 @@ namespace SyriFen.AppCode
                         finally
                         {
                             if (msg != null) msg.Dispose();
+                            if (s != null) s.Dispose();
                         }
                     }
                 }

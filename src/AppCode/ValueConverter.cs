@@ -72,12 +72,19 @@ namespace SyriFen.AppCode
                 case DateInterval.Year:
                     diffValue = date2.Year - date1.Year;
                     break;
+                case DateInterval.Quarter:
+                    diffValue = (date2.Year - date1.Year) * 4 + (date2.Month - 1) / 3 - (date1.Month - 1) / 3;
+                    break;
                 case DateInterval.Month:
                     diffValue = (((date2.Month - date1.Month) + (12 * (date2.Year - date1.Year))));
+                    break;
+                case DateInterval.WeekOfYear:
+                    diffValue = Fix((date2.Date.AddDays(-(int)date2.DayOfWeek) - date1.Date.AddDays(-(int)date1.DayOfWeek)).TotalDays) / 7;
                     break;
                 case DateInterval.Weekday:
                     diffValue = Fix(span.TotalDays) / 7;
                     break;
+                case DateInterval.DayOfYear:
                 case DateInterval.Day:
                     diffValue = Fix(span.TotalDays);
                     break;
@@ -111,7 +118,7 @@ namespace SyriFen.AppCode
 	        if (date == null) return date;
 	        if (!ValueConverter.IsDate(date.ToString())) return date;
 
-	        DateTime Date = (DateTime)date;
+	        DateTime Date = Convert.ToDateTime(date);
 
 	        return new DateTime(Date.Year, Date.Month, Date.Day);
         }
@@ -145,7 +152,7 @@ namespace SyriFen.AppCode
 	            {
 		            try
 		            {
-			            result = ((DateTime)datavalue).ToShortDateString();
+			            result = Convert.ToDateTime(datavalue).ToShortDateString();
 		            }
 		            catch
 		            {
@@ -196,7 +203,7 @@ namespace SyriFen.AppCode
 
             if (datavalue.ToString().Length != 0)
             {
-                result = ((DateTime)datavalue).ToShortDateString();
+                result = Convert.ToDateTime(datavalue).ToShortDateString();
             }
 
             return result;

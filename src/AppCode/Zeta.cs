@@ -32,7 +32,7 @@ namespace SyriFen.AppCode
                 catch (SqlException ex)
                 {
                     m_errdescription = ex.Message;
-                    m_errnumber = ex.ErrorCode;
+                    m_errnumber = ex.Number;
                     return;
                 }
 
@@ -47,7 +47,7 @@ namespace SyriFen.AppCode
                 catch (SqlException ex)
                 {
                     m_errdescription = ex.Message;
-                    m_errnumber = ex.ErrorCode;
+                    m_errnumber = ex.Number;
                 }
             }
 
@@ -70,7 +70,7 @@ namespace SyriFen.AppCode
             catch (SqlException ex)
             {
                 m_errdescription = ex.Message;
-                m_errnumber = ex.ErrorCode;
+                m_errnumber = ex.Number;
                 exit = false;
             }
             catch (NullReferenceException ex)
@@ -104,7 +104,7 @@ namespace SyriFen.AppCode
             catch (SqlException ex)
             {
                 m_errdescription = ex.Message;
-                m_errnumber = ex.ErrorCode;
+                m_errnumber = ex.Number;
                 exit = false;
             }
 
@@ -127,7 +127,7 @@ namespace SyriFen.AppCode
                 catch (SqlException ex)
                 {
                     m_errdescription = ex.Message;
-                    m_errnumber = ex.ErrorCode;
+                    m_errnumber = ex.Number;
                     return false;
                 }
 
@@ -157,7 +157,7 @@ namespace SyriFen.AppCode
             catch (SqlException ex)
             {
                 m_errdescription = ex.Message;
-                m_errnumber = ex.ErrorCode;
+                m_errnumber = ex.Number;
                 return null;
             }
 
@@ -174,7 +174,7 @@ namespace SyriFen.AppCode
             catch (SqlException ex)
             {
                 m_errdescription = ex.Message;
-                m_errnumber = ex.ErrorCode;
+                m_errnumber = ex.Number;
                 return null;
             }
         }
@@ -188,7 +188,7 @@ namespace SyriFen.AppCode
             catch (SqlException ex)
             {
                 m_errdescription = ex.Message;
-                m_errnumber = ex.ErrorCode;
+                m_errnumber = ex.Number;
                 return 0;
             }
         }
@@ -203,7 +203,7 @@ namespace SyriFen.AppCode
             catch (SqlException ex)
             {
                 m_errdescription = ex.Message;
-                m_errnumber = ex.ErrorCode;
+                m_errnumber = ex.Number;
             }
             catch (ArgumentException ex)
             {

@@ -43,6 +43,8 @@ namespace SyriFen.AppCode
         public void Clear()
         {
             m_ErrCount = 0;
+            m_Error = false;
+            bCantOpenConnection = false;
             m_UpdateProgBar = false;
             m_LogErr = null;
             m_LogErr = new StringBuilder();
@@ -89,10 +91,10 @@ namespace SyriFen.AppCode
                 string TSQL = string.Empty;
                 try
                 {
-                    StreamReader sr = new StreamReader(szPath);
-                    TSQL = sr.ReadToEnd();
-                    sr.Close();
-                    sr.Dispose();
+                    using (StreamReader sr = new StreamReader(szPath))
+                    {
+                        TSQL = sr.ReadToEnd();
+                    }
 
                 }
                 catch (Exception e)
@@ -109,7 +111,7 @@ namespace SyriFen.AppCode
 
         private void Run(string SQLText)
         {
-            string[] SQLBatch = Regex.Split(SQLText, @"\nGO", RegexOptions.IgnoreCase);
+            string[] SQLBatch = Regex.Split(SQLText, @"\nGO\b", RegexOptions.IgnoreCase);
             if (SQLBatch.Length == 0)
             {
                 m_ErrCount += 1;
@@ -138,6 +140,7 @@ namespace SyriFen.AppCode
             {
                 m_ErrCount += 1;
                 m_Error = true;
+                bCantOpenConnection = true;
                 m_LogErr.Append("\n\nATTENZIONE:\n\n");
                 m_LogErr.Append("ESECUZIONE DELLO SCRIPT INTERROTTA A CAUSA DELL'IMPOSSIBILITA' DI STABILIRE LA CONNESSIONE AL SERVER\n\n");
 

@@ -119,7 +119,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return false;
 			}
 			
@@ -161,7 +161,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = false;
 			}
 			finally
@@ -201,7 +201,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 			
@@ -227,7 +227,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = 0;
 				
 			}
@@ -261,7 +261,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 			
@@ -307,7 +307,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = 0;
 				
 			}
@@ -341,7 +341,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 			
@@ -387,7 +387,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = 0;
 				
 			}

@@ -141,7 +141,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return false;
 			}
 			
@@ -185,7 +185,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = false;
 			}
 			finally
@@ -225,7 +225,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 			
@@ -251,7 +251,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = 0;
 				
 			}
@@ -285,7 +285,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 			
@@ -345,7 +345,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = 0;
 				
 			}
@@ -379,7 +379,7 @@ namespace SyriFen.AppData
 			catch(SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 			
@@ -439,7 +439,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				myresult = 0;
 				
 			}

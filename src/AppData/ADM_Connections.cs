@@ -164,7 +164,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return false;
 			}
 
@@ -214,7 +214,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				f = false;
 			}
 			finally
@@ -258,7 +258,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 
@@ -286,7 +286,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				result = 0;
 			}
 
@@ -324,7 +324,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 
@@ -393,7 +393,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				result = 0;
 			}
 
@@ -431,7 +431,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				return 0;
 			}
 
@@ -500,7 +500,7 @@ namespace SyriFen.AppData
 			catch (SqlException e)
 			{
 				m_errdescription = e.Message;
-				m_errnumber = e.ErrorCode;
+				m_errnumber = e.Number;
 				result = 0;
 			}
 

@@ -118,6 +118,7 @@ namespace SyriFen.AppForm
             else
             {
                 AppUtils.DoMsg("ATTENZIONE, impossibile recuperare i dati aziendali!", MessageBoxIcon.Error);
+                zOleDb.Close();
                 return;
             }
             zOleDb.Close();
@@ -183,6 +184,7 @@ namespace SyriFen.AppForm
             {
                 AppUtils.DoMsg("ATTENZIONE, nessun anno contabile da esportare nei limiti impostati !", MessageBoxIcon.Error);
                 SetStatus(false, 0);
+                z.Close();
                 return;
             }
             z.Close();

@@ -277,6 +277,7 @@ namespace SyriFen.AppForm
 
 			
 			MailMessage SmtpMessage = new MailMessage();
+			SmtpClient SmtpMail = null;
 
 			try
 			{
@@ -288,7 +289,7 @@ namespace SyriFen.AppForm
 					fromAddress = SmtpFrom.Text;
 
 
-				SmtpClient SmtpMail = new SmtpClient(SmtpServer.Text);
+				SmtpMail = new SmtpClient(SmtpServer.Text);
 
 
 				SmtpMessage.From = new MailAddress(fromAddress);
@@ -328,6 +329,7 @@ namespace SyriFen.AppForm
 			finally 
 			{
 				if (SmtpMessage != null) SmtpMessage.Dispose();
+				if (SmtpMail != null) SmtpMail.Dispose();
 			}
 
 
