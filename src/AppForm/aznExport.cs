@@ -118,8 +118,6 @@ namespace SyriFen.AppForm
             else
             {
                 AppUtils.DoMsg("ATTENZIONE, impossibile recuperare i dati aziendali!", MessageBoxIcon.Error);
-                zOleDb.Close();
-                return;
             }
             zOleDb.Close();
             zOleDb = null;
@@ -184,8 +182,6 @@ namespace SyriFen.AppForm
             {
                 AppUtils.DoMsg("ATTENZIONE, nessun anno contabile da esportare nei limiti impostati !", MessageBoxIcon.Error);
                 SetStatus(false, 0);
-                z.Close();
-                return;
             }
             z.Close();
             z = null;
